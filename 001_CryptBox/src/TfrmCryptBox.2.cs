@@ -1,0 +1,751 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace CryptBox
+{
+    public partial class TfrmCryptBox : Form
+    {
+        // [P0023]-AAGDUH01A
+        protected override void WndProc(ref System.Windows.Forms.Message m)
+        {
+            // When OnMsgApp reports the message as handled, the default window procedure never
+            // sees it.
+            if (!OnMsgApp(m))
+                base.WndProc(ref m);
+        }
+
+        private void tmrStartUp_Tick(object sender, System.EventArgs e)
+        {
+            OnStartUpTimer();
+        }
+
+        private void TfrmCryptBox_Shown(object sender, System.EventArgs e)
+        {
+            OnShowApp();
+        }
+  
+        private void btnFacebook_Click(object sender, System.EventArgs e)
+        {
+            OnFacebook();
+        }
+
+        private void btnTwitter_Click(object sender, System.EventArgs e)
+        {
+            OnTwitter();
+        }
+
+        private void linkHomepage_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            OnHomepage();
+        }
+
+        private void btnReg_Click(object sender, System.EventArgs e)
+        {
+            OnReg();
+        }
+
+        private void btnAbout_Click(object sender, System.EventArgs e)
+        {
+            OnAbout();
+        }
+
+        private void btnHelp_Click(object sender, System.EventArgs e)
+        {
+            OnHelp();
+        }
+
+        private void btnUpdate_Click(object sender, System.EventArgs e)
+        {
+            OnUpdate();
+            // [P0024]-AAMEPB01A
+            DoSetEnable(m_SessionKeyValid, true);
+        }
+
+        private void toolStripButtonClose_Click(object sender, System.EventArgs e)
+        {
+            OnCloseApp();
+        }
+
+        private void TfrmCryptBox_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            OnClosedApp();
+        }
+
+        private void linkHomepage_Click(object sender, System.EventArgs e)
+        {
+            OnHomepage();
+        }
+
+        private void lvCryptBox_MouseMove(object sender, MouseEventArgs e)
+        {
+            DoDragFiles(e);
+        }
+
+        private void lvCryptBox_MouseDown(object sender, MouseEventArgs e)
+        {
+            // [P0023]-AAGGVS01A
+            this.m_xDown = e.X;
+            this.m_yDown = e.Y;
+            this.m_bMouseDown = true;
+        }
+
+        private void lvCryptBox_MouseUp(object sender, MouseEventArgs e)
+        {
+            // [P0023]-AAGGRG01A
+            this.m_xDown = e.X;
+            this.m_yDown = e.Y;
+            this.m_bMouseDown = false;
+        }
+
+        private void lvCryptBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+            // [P0024]-AAMERN01A
+            if ((e.Control) && (e.KeyValue == 'A'))
+            {
+                // [P0024]-AAMFHW01A
+                e.Handled = true;
+                // [P0024]-AAMEQU01A
+                DoSelectAllLVItems();
+            }
+            // [P0024]-AAMERO01A
+            if (e.KeyValue == 13)
+            {
+                // [P0024]-AAMFHX01D
+                lvCryptBox_DoubleClick(sender, e);
+                e.Handled = true;
+            }
+            // [P0024]-AAMERP01A
+            else if (e.KeyValue == 27)
+            {
+                // [P0024]-AAMFJV01A
+                btnCancelProgress_Click(sender, null);
+                e.Handled = true;
+            }
+            // [P0024]-AAMERQ01A
+            else if (e.KeyValue == 46) // DELETE
+            {
+                // [P0024]-AAMFHX01A
+                if (toolStripButtonRemoveLV.Enabled)
+                {
+                    // [P0024]-AAMFOK01A
+                    toolStripButtonRemove_Click(sender, e);
+                }
+                e.Handled = true;
+            }
+            // [P0024]-AAMFQU01A
+            else if (e.KeyValue == 116) // F5 - UPDATE
+            {
+                // [P0024]-AAMFQV01A
+                DoLSUpdate(false);
+                e.Handled = true;
+            }
+        }
+        private void tvCryptBox_AfterCollapse(object sender, TreeViewEventArgs e)
+        {
+            // [P0023]-AAGGFE01A
+            this.m_bExpanding = false;
+        }
+
+        unsafe private void tvCryptBox_DoubleClick(object sender, System.EventArgs e)
+        {
+            // [P0023]-AAHAMV01A
+            if (tvCryptBox != null)
+            {
+                if ((tvCryptBox.SelectedNode != null) && (tvCryptBox.SelectedNode != null))
+                {
+                    // [P0023]-AAGGUN01A
+                    TCryptBoxItem pBI = (TCryptBoxItem)tvCryptBox.SelectedNode.Tag;
+                    if (pBI != null)
+                    {
+                        // Only a valid item with a crypt item attached moves the view to that
+                        // item's path.
+                        if (pBI.bValid && (pBI.pCrypttem != null))
+                        {
+                            // [P0023]-AAHAMZ01A
+                            SetFullPath(tvCryptBox, m_pTVFIDList, m_FIShellFolder, m_FIDesktopFolder, m_FPIDL, pBI.pCrypttem->abyCryptFile, false);
+                        }
+                    }
+                }
+            }
+        }
+
+        private void lblCryptBoxInfo_DoubleClick(object sender, System.EventArgs e)
+        {
+            // [P0024]-AAMGKZ01A
+            DoChangeCryptBoxFolder();
+        }
+        private void toolStripButtonRemove_Click(object sender, System.EventArgs e)
+        {
+            DoRemoveFile(lvCryptBox, true);
+        }
+
+        private void toolStripButtonRename_Click(object sender, System.EventArgs e)
+        {
+            // [P0023]-AAGDXC01B
+            System.Windows.Forms.ListViewItem lvi = GetFirstSelcted(lvCryptBox);
+            if (lvi != null)
+            {
+                // [P0023]-AAGDXD01A
+                lvi.BeginEdit();
+            }
+        }
+        private void toolStripButtonCopy_Click(object sender, EventArgs e)
+        {
+            DoCopyFile(lvCryptBox, false);
+        }
+
+        private void toolStripButtonCut_Click(object sender, EventArgs e)
+        {
+            DoCopyFile(lvCryptBox, true);
+        }
+
+        private void toolStripButtonPaste_Click(object sender, EventArgs e)
+        {
+            DoPasteFile(lvCryptBox);
+        }
+
+        private void toolStripButtonAdd_Click(object sender, EventArgs e)
+        {
+        }
+
+        unsafe private void toolStripButtonChgPass_Click(object sender, EventArgs e)
+        {
+            // [P0024]-AAMEPH01A
+            // [P0024]-AAMEPJ01A
+            Module1.bcf(m_pLSOwner, 4u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
+        }
+
+        private void toolStripButtonNewFolder_Click(object sender, EventArgs e)
+        {
+            DoCreateFolder();
+        }
+
+        private void toolStripButtonNewFileLV_Click(object sender, EventArgs e)
+        {
+            DoCreateFile();
+        }
+
+        // [P0024]-AAMHPZ01A
+        unsafe private void lvCryptBox_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
+        {
+            // [P0024]-AAMHRM01A
+            bool bOneIsSel = false;
+            // A null e counts as no selection.
+            if (e != null)
+            {
+                // The state follows the item that just changed, not the total number of selected
+                // items.
+                bOneIsSel = e.IsSelected;
+            }
+            toolStripButtonNewFolderLV.Enabled = bOneIsSel == false;
+            toolStripButtonNewFileLV.Enabled = bOneIsSel == false;
+            toolStripButtonRemoveLV.Enabled = bOneIsSel;
+            toolStripButtonRenameLV.Enabled = bOneIsSel;
+            toolStripButtonCopyLV.Enabled = bOneIsSel;
+            toolStripButtonCutLV.Enabled = bOneIsSel;
+            // Paste does not depend on the selection; it is re-read from m_pZenritorTools each
+            // time.
+            toolStripButtonPasteLV.Enabled = Module1.bca(m_pZenritorTools);
+            toolStripButtonAdd.Enabled = bOneIsSel == false;
+            // Each button's Visible copies its Enabled, so disabled buttons are hidden rather than
+            // greyed.
+            toolStripButtonNewFolderLV.Visible = toolStripButtonNewFolderLV.Enabled;
+            toolStripButtonNewFileLV.Visible = toolStripButtonNewFileLV.Enabled;
+            toolStripButtonRemoveLV.Visible = toolStripButtonRemoveLV.Enabled;
+            toolStripButtonRenameLV.Visible = toolStripButtonRenameLV.Enabled;
+            toolStripButtonCopyLV.Visible = toolStripButtonCopyLV.Enabled;
+            toolStripButtonCutLV.Visible = toolStripButtonCutLV.Enabled;
+            toolStripButtonPasteLV.Visible = toolStripButtonPasteLV.Enabled;
+            toolStripButtonAdd.Visible = toolStripButtonAdd.Enabled;
+        }
+        private void contextMenuStripCryptBox_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            // The menu is closed before the action runs, so dialogs opened by the action do not
+            // appear behind it.
+            contextMenuStripCryptBox.Close();
+            // [P0024]-AAMFSH01A
+            Module1.bax(100);
+            // [P0024]-AAMFSJ01A
+            if (e != null)
+            {
+                // [P0024]-AAMFSK01A
+                // [P0024]-AAMERR01A
+                if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemCopy.Text))
+                {
+                    // [P002 ]-AAMFSK01C
+                    toolStripButtonCopy_Click(sender, e);
+                }
+                // [P0024]-AAMERS01A
+                else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemCut.Text))
+                {
+                    // [P002 ]-AAMFSK01E
+                    toolStripButtonCut_Click(sender, e);
+                }
+                // [P0024]-AAMERT01A
+                else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemPaste.Text))
+                {
+                    // [P002 ]-AAMFSK01F
+                    toolStripButtonPaste_Click(sender, e);
+                }
+
+                // [P0023]-AAGDYF01A
+                if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemDel.Text))
+                {
+                    // [P0024]-AAMFHX01F
+                    toolStripButtonRemove_Click(sender, e);
+                }
+                // [P0024]-AAMERU01A
+                if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemDoOpen.Text))
+                {
+                    // [P0024]-AAMFHX01E
+                    lvCryptBox_DoubleClick(sender, e);
+                }
+                // [P0024]-AAMERV01A
+                else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemRename.Text))
+                {
+                    // [P0024]-AAMFSK01H
+                    toolStripButtonRename_Click(sender, e);
+                }
+                // [P0024]-AAMERW01A
+                else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemNewFolder.Text))
+                {
+                    // [P0024]-AAMFSK01I
+                    toolStripButtonNewFolder_Click(sender, e);
+                }
+                // [P0021]-AAMERX01A
+                else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemNewFile.Text))
+                {
+                    // [P0021]-AAMFSK01J
+                    toolStripButtonNewFileLV_Click(sender, e);
+                }
+                else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemSelectAll.Text))
+                {
+                    // [P0024]-AAMGAJ01A
+                    DoSelectAllLVItems();
+                }
+            }
+        }
+
+        // [P0023]-AAGDZU01B
+        private void contextMenuStripCryptBox_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            // Menu states mirror the list toolbar, so both entry points enable the same actions.
+            toolStripMenuItemNewFolder.Enabled = this.toolStripButtonNewFolderLV.Enabled;
+            toolStripMenuItemNewFile.Enabled = this.toolStripButtonNewFileLV.Enabled;
+            toolStripMenuItemDel.Enabled = this.toolStripButtonRemoveLV.Enabled;
+            // Open is enabled together with Remove, meaning whenever an item is selected.
+            toolStripMenuItemDoOpen.Enabled = this.toolStripButtonRemoveLV.Enabled;
+            // [P0024]-AAMGQS01A
+            toolStripMenuItemSelectAll.Enabled = (((lvCryptBox.Items != null) && (lvCryptBox.Items.Count > 0)));
+            toolStripMenuItemRename.Enabled = this.toolStripButtonRenameLV.Enabled;
+            toolStripMenuItemCopy.Enabled = this.toolStripButtonCopyLV.Enabled;
+            toolStripMenuItemCut.Enabled = this.toolStripButtonCutLV.Enabled;
+            toolStripMenuItemPaste.Enabled = this.toolStripButtonPasteLV.Enabled;
+        }
+
+        // [P0023]-AAGEQT01A
+        private void pictureBoxCurFolder_MouseHover(object sender, System.EventArgs e)
+        {
+            this.Cursor = System.Windows.Forms.Cursors.Hand;
+        }
+
+        // [P0023]-AAGEQU01A
+        private void pictureBoxCurFolder_MouseLeave(object sender, System.EventArgs e)
+        {
+            this.Cursor = System.Windows.Forms.Cursors.Default;
+        }
+
+        private void lblInfo_MouseHover(object sender, System.EventArgs e)
+        {
+            this.Cursor = System.Windows.Forms.Cursors.Hand;
+        }
+
+        private void lblInfo_MouseLeave(object sender, System.EventArgs e)
+        {
+            this.Cursor = System.Windows.Forms.Cursors.Default;
+        }
+
+        private void TfrmCryptBox_Resize(object sender, System.EventArgs e)
+        {
+        }
+
+        private void tmrClose_Tick(object sender, EventArgs e)
+        {
+            // [P0023]-AAGGON01B
+            tmrClose.Stop();
+            // The timer is stopped first so a slow Close cannot be triggered a second time by the
+            // next tick.
+            Close();
+        }
+
+        // [P0023]-AAGHSH01A
+        private void contextMenuStripTray_Opening(object sender, CancelEventArgs e)
+        {
+            toolStripMenuItemCloseAndReset.Enabled = true;
+        }
+
+        unsafe private void btnChkUpdate_Click(object sender, EventArgs e)
+        {
+            // [P0023]-AAGOED01A
+            Module1.awm(m_pCryptBox, true);
+         }
+
+        unsafe private void tbbtnSupport_Click(object sender, EventArgs e)
+        {
+            // [P0023]-AAGOFB01A
+            Module1.bcw(m_pLSOwner, Module1.XLS_MAIL_Support(m_pLSOwner, 0), false);
+        }
+
+        private void toolStripButtonClose2_Click(object sender, System.EventArgs e)
+        {
+            // [P0024]-AAMGKZ02A
+            btnCancelProgress_Click(sender, e);
+            // Cancels any running work, minimizes, then runs the same close path as the toolbar
+            // button.
+            if (WindowState != FormWindowState.Minimized)
+            {
+                WindowState = FormWindowState.Minimized;
+            }
+            toolStripButtonClose_Click(sender, e);
+        }
+
+        unsafe private void tmrPaste_Tick(object sender, EventArgs e)
+        {
+            // [P0024]-AAMGKP01B
+            tmrPaste.Enabled =false;
+            toolStripButtonPasteLV.Enabled = Module1.bca(m_pZenritorTools);
+            tmrPaste.Enabled = true;
+        }
+
+        private void toolStripButtonUnLockAllTV_Click(object sender, EventArgs e)
+        {
+            // [P0024]-AAMNCU01A
+            toolStripButtonUnLockAllTV.Enabled = false;
+            // [P0024]-AAMNCV01A
+            DoLSUpdate(false);
+        }
+
+        private void contextMenuStripCryptBox_MouseLeave(object sender, System.EventArgs e)
+        {
+            contextMenuStripCryptBox.Close();
+            Module1.bax(100);
+        }
+
+        private void contextMenuStripTray_MouseLeave(object sender, System.EventArgs e)
+        {
+            contextMenuStripTray.Close();
+            Module1.bax(100);
+        }
+
+        // [P0024]-AAMPIG01A
+        private void tmrOnNotify_Tick(object sender, EventArgs e)
+        {
+            // Same re-arm pattern: the flag is cleared before DoShowNormal, so one request shows
+            // the window only once.
+            tmrOnNotify.Enabled = false;
+            if (Module1.g_bDoShowNormal)
+            {
+                Module1.g_bDoShowNormal = false;
+                DoShowNormal();
+            }
+            tmrOnNotify.Enabled = true;
+        }
+
+        // [P0024]-AAMWJW01A
+        unsafe private void tmrStatus_Tick(object sender, System.EventArgs e)
+        {
+            // Stopped while checking and restarted at the end, giving a 2000 ms gap between
+            // checks. The check is skipped while the window is hidden or minimized.
+            tmrStatus.Stop();
+            // [P0024]-AAMWJX01A
+            if (this.Visible)
+            {
+                // [P0024]-AAMWJY01A
+                if ((WindowState == FormWindowState.Normal) || (WindowState == FormWindowState.Maximized))
+                {
+                    if (Module1.bdj(m_pLSOwner))
+                    {
+                        // [P0024]-AAMWKR01A
+                        toolStripButtonServiceStart.Visible = false;
+                        // Start and Stop are never both shown. The visible one additionally needs
+                        // an admin call.
+                        toolStripButtonServiceStop.Visible = ((m_pCryptBox->bAdminCall && (Module1.bdi(m_pLSOwner))));
+                    }
+                    else
+                    {
+                        // [P0024]-AAMWKQ01A
+                        toolStripButtonServiceStart.Visible = ((m_pCryptBox->bAdminCall && (Module1.bdi(m_pLSOwner))));
+                        toolStripButtonServiceStop.Visible = false;
+                    }
+                }
+            }
+            tmrStatus.Start();
+        }
+
+        unsafe private void btnCancelProgress_Click(object sender, EventArgs e)
+        {
+            // [P0024]-AAMWPX01A
+            if (btnCancelProgress.Enabled)
+            { 
+                // Disabled first so repeated clicks do nothing. DoEvents lets pending messages run
+                // so running work can see the abort flags before the wait.
+                btnCancelProgress.Enabled = false;
+                m_bGlobalAbort = true;
+                if (m_pLSOwner != null)
+                {
+                    m_pLSOwner->fAbort = 1;
+                }
+                Application.DoEvents();
+                Module1.bax(1000);
+            }
+        }
+
+        // [P0024]-AAMXIZ01A
+        private void lvCryptBox_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
+        {
+            // [P0024]-AAMXIZ01B
+            if ((e != null) && (m_bEnable) && (Visible))
+            {
+                // [P0024]-AAMYBP01A
+                System.Windows.Forms.ListView lv = lvCryptBox;
+                // Sorting is skipped for lists of one item or fewer.
+                if ((lv != null) && (lv.Items != null) && (lvCryptBox.Items.Count > 1))
+                {
+                    // [P0024]-AAMYBQ01A
+                    // [P0024]-AAMYBR01A
+                    uint dwEnumArt = 1;
+                    int iCurColumn = e.Column;
+                    m_iCurColumn = iCurColumn;
+                    // The direction flips on every click, even when a different column is clicked.
+                    if (m_bOrderMode)
+                        m_bOrderMode = false;
+                    else
+                        m_bOrderMode = true;
+                    // Column 1 uses comparison kind 3, column 3 uses kind 2, and every other
+                    // column keeps kind 1.
+                    switch (iCurColumn)
+                    {
+                        case 1:
+                            // [P0024]-AAMYBS01A
+                            dwEnumArt = 3;
+                            break;
+                        case 3:
+                            // [P0024]-AAMYBT01A
+                            dwEnumArt = 2;
+                            break;
+                        default:
+                            // [P0024]-AAMYBU01A
+                            break;
+                    }
+                    lvCryptBox.ListViewItemSorter = new ListViewItemComparer(e.Column,
+                                                               m_bOrderMode, dwEnumArt);
+                }
+            }
+        }
+
+        unsafe private void btnNews_Click(object sender, System.EventArgs e)
+        {
+            Module1.bcw(m_pLSOwner, Module1.XLS_TXT_NEWSLETTERLINK(m_pLSOwner), false);
+            Module1.bax(100);
+        }
+
+        private void toolStrip_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+            // [P0024]-AAMZXO01A
+            btnMaximize_Click(this, e);
+        }
+
+        private void toolStrip_MouseDown(object sender, MouseEventArgs e)
+        {
+            // [P0024]-AAMZXP01A
+            if ((e != null) && (e.Button == MouseButtons.Left))
+            {
+                // [P0024]-AAMZXQ01A
+                Point loc = e.Location;
+                // [P0024]-AAMZXR01A
+                m_LocPoint = loc;
+                m_bLocPointValid = true;
+            }
+        }
+
+        private void toolStrip_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (m_bLocPointValid)
+            {
+                // [P0024]-AAMZYY01A
+                if ((e != null) && (e.Button == MouseButtons.Left))
+                {
+                    // [P0024]-AAMZZZ01A
+                    int DeltaPosX = Left - m_LocPoint.X;
+                    Left = e.Location.X + DeltaPosX;
+                    // [P0024]-AAMZZZ01D
+                    int DeltaPosY = Top - m_LocPoint.Y;
+                    Top = e.Location.Y + DeltaPosY;
+                }
+            }
+        }
+
+        private void lblTitle_DoubleClick(object sender, EventArgs e)
+        {
+            // [P0024]-AAMZXO01B
+            btnMaximize_Click(this, e);
+       }
+
+        private void btnMinimize_Click(object sender, EventArgs e)
+        {
+            // [P0024]-AAMYCQ01A
+            // [P0024]-AAMZUS01A
+            WindowState = FormWindowState.Minimized;
+            Hide();
+       }
+
+        unsafe private void btnClose_Click(object sender, EventArgs e)
+        {
+            // [1PP0024]-AAMPLK01C
+            Module1.awg(m_pCryptBox, m_bTrayModeActive);
+            toolStripButtonClose2_Click(sender, e);
+        }
+
+        private void CryptBoxTray_MouseClick(object sender, MouseEventArgs e)
+        {
+            // [P0024]-AAMZVV01A
+            if ((!m_bLeftPressed) && ((e == null) || (e.Button != MouseButtons.Left)))
+            {
+                if (WindowState == FormWindowState.Minimized)
+                {
+                    contextMenuStripTray.Show();
+                }
+            }
+            else
+            {
+                // [P0024]-AAMZVW01A
+                if (WindowState == FormWindowState.Minimized)
+                {
+                    // Show must come before restoring the state, because minimizing also hid the
+                    // window.
+                    Show();
+                    WindowState = FormWindowState.Normal;
+                }
+                else
+                {
+                    // [P0024]-AAMZWP01A
+                    WindowState = FormWindowState.Minimized;
+                    // Minimizing also hides the window, so it leaves the taskbar and stays
+                    // reachable through the tray icon.
+                    Hide();
+                }
+            }
+        }
+
+        private void toolStripMenuItemOpen_Click(object sender, EventArgs e)
+        {
+            CryptBoxTray_MouseClick(sender, null);
+        }
+
+        private void TfrmCryptBox_Deactivate(object sender, System.EventArgs e)
+        {
+            // [P0024]-AAMZXR02A
+            m_bLocPointValid = false;
+        }
+
+        private void TfrmCryptBox_SizeChanged(object sender, System.EventArgs e)
+        {
+            // [P0024]-AANAIN01E
+            toolStrip.Visible = true;
+            // [P0024]-AANAIN01F
+            btnMinimize.Text= "0";
+            // [P0024]-AANAIN01G
+            btnMaximize.Text = "1";
+            // [P0024]-AANAIN01H
+            btnClose.Text = "r";
+        }
+
+        private void toolStripMenuItemAddFiles_Click(object sender, System.EventArgs e)
+        {
+            // [P0024]-AANDPZ01A
+            DoAddFile(lvCryptBox);
+        }
+
+        private void toolStripMenuItemAddFolder_Click(object sender, System.EventArgs e)
+        {
+            // [P0024]-AANDPZ01B
+            DoAddFolder(lvCryptBox);
+        }
+
+        unsafe private void TfrmCryptBox_VisibleChanged(object sender, EventArgs e)
+        {
+            // [P0024]-AANGOM01A
+            if (m_bNotifyTrayOK)
+            {
+                if (ShowInTaskbar == false)
+                {
+                    // The flag is cleared before the balloon, so the tip shows only once per time
+                    // the flag is set. It stays up for 3000 ms.
+                    m_bNotifyTrayOK = false;
+                    // [P0024]-AANGON01A
+                    string sTitle = new string(Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner));
+                    string sInfo = new string(Module1.XLS_TXT_BALLOONTIP_TEXT(m_pLSOwner));
+                    // [P0024]-AANGPN01B
+                    CryptBoxTray.Visible = true;
+                    CryptBoxTray.ShowBalloonTip(3000, sTitle, sInfo, System.Windows.Forms.ToolTipIcon.Info);
+                }
+            }
+        }
+
+        private void TfrmCryptBox_Load(object sender, System.EventArgs e)
+        {
+            // [P0024]-AAMLJD01A
+            this.SetStyle(ControlStyles.UserPaint
+                        | ControlStyles.AllPaintingInWmPaint
+                        | ControlStyles.DoubleBuffer, true);
+
+            // [P0024]-AAMMLQ01E
+            this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+            this.SetStyle(ControlStyles.ResizeRedraw, true);
+        }
+
+        unsafe private void tmrCheckCloseEvent_Tick(object sender, EventArgs e)
+        {
+            // [P0024]-AANHVY01A
+            tmrCheckCloseEvent.Stop();
+            // Polled every 1000 ms. Once bdf reports true, the normal close path runs and the
+            // timer is not restarted.
+            if (Module1.bdf(m_pLSOwner, false))
+            {
+                // [P0024]-AANHVZ01A
+                btnClose_Click(null, null);
+            }
+            else
+            {
+                tmrCheckCloseEvent.Start();
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            // base.Dispose runs even if releasing the form's resources throws.
+            if (disposing)
+            {
+                try
+                {
+                    ReleaseFormResources();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                // On the finalizer path, managed resources are not released; only the base class
+                // disposes.
+                base.Dispose(false);
+            }
+        }
+    }
+}

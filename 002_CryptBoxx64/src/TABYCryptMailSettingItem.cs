@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class TABYCryptMailSettingItem : tag_TABYCryptMailSettingItem, IDisposable
+{
+	private unsafe void  FreeCryptMailProperties()
+	{
+		TAPMTVProp* data = pAPMTVProp;
+		// A null pointer means the record was already released or never set; it is nulled either
+		// way.
+		if (data != null)
+		{
+			Module1.delete((void*)data, 280ul);
+		}
+		pAPMTVProp = (TAPMTVProp*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			FreeCryptMailProperties();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class TABYLogonAccountsItem : tag_TABYLogonAccountsItem, IDisposable
+{
+	private unsafe void  FreeLogonAccounts()
+	{
+		TAPMLogonAccounts* data = pAPMLogonAccounts;
+		if (data != null)
+		{
+			Module1.delete((void*)data, 4344ul);
+		}
+		pAPMLogonAccounts = (TAPMLogonAccounts*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		// With disposing false nothing is freed, so the record is released only through Dispose().
+		if (disposing)
+		{
+			FreeLogonAccounts();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class TABYSymmSettingItem : tag_TABYSymmSettingItem, IDisposable
+{
+	private unsafe void  FreeSymmetricProperties()
+	{
+		TAPMTVProp* data = pAPMTVProp;
+		if (data != null)
+		{
+			Module1.delete((void*)data, 280ul);
+		}
+		// Reset after freeing so the item never keeps a pointer to the deleted record.
+		pAPMTVProp = (TAPMTVProp*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			FreeSymmetricProperties();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

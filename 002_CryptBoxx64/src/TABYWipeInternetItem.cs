@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class TABYWipeInternetItem : tag_TABYWipeInternetItem, IDisposable
+{
+	private unsafe void  FreeWipeInternetSettings()
+	{
+		TAPMInternetSettings* data = pAPMWipeInternetSettings;
+		if (data != null)
+		{
+			Module1.delete((void*)data, 268ul);
+		}
+		pAPMWipeInternetSettings = (TAPMInternetSettings*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		// Only an explicit Dispose frees the record; a false argument leaves the native memory in
+		// place.
+		if (disposing)
+		{
+			FreeWipeInternetSettings();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class TSSOItem : tag_TSSOItem, IDisposable
+{
+	private unsafe void  FreeSingleSignOnIni()
+	{
+		TLSSingleSignOnINI* data = pLSSingleSignOnINI;
+		// A record this item did not allocate is left alone, but the pointer is still cleared
+		// below.
+		if (data != null && bAlloced)
+		{
+			Module1.delete((void*)data, 4548ul);
+		}
+		pLSSingleSignOnINI = (TLSSingleSignOnINI*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			FreeSingleSignOnIni();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+
+public class TSSOSafeItem : tag_TSSOSafeItem, IDisposable
+{
+	private unsafe void  FreeLogonSafe()
+	{
+		TAPMLogonSAFE* data = pAPMLogonSAFE;
+		if (data != null)
+		{
+			Module1.delete((void*)data, 4624ul);
+		}
+		// Clearing the pointer makes a repeated Dispose skip the delete above.
+		pAPMLogonSAFE = (TAPMLogonSAFE*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			FreeLogonSafe();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

@@ -1,9 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using CryptBoxx64;
 
 namespace CryptBox
 {
@@ -173,11 +176,95 @@ namespace CryptBox
             }
         }
 
+        unsafe private void tvCryptBox_BeforeExpand(object sender, TreeViewCancelEventArgs e)
+        {
+            this.m_bExpanding = true;
+            // A child without Tag stands for the subfolders, read now.
+            if ((e.Node.Nodes.Count == 1) && (e.Node.Nodes[0].Tag == null))
+            {
+                TCryptBoxItem pBI = (TCryptBoxItem)e.Node.Tag;
+                e.Node.Nodes.Clear();
+                foreach (string sDir in Directory.GetDirectories(Module1.GetString(pBI.pCrypttem->abyCryptFile)).OrderBy(s => s))
+                {
+                    DoAddTreeNode(e.Node.Nodes, sDir);
+                }
+                Module1.LSListClear(m_pTVFIDList, false);
+                DoConvertTreeView2List(tvCryptBox, null, m_pTVFIDList, 1u, false);
+            }
+        }
+
+        unsafe private void tvCryptBox_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            // The node that SetFullPath selects shows its folder already.
+            TCryptBoxItem pBI = (TCryptBoxItem)e.Node.Tag;
+            if ((pBI != null) && (pBI.pCrypttem != null) && (Module1._stricmp((sbyte*)pBI.pCrypttem->abyCryptFile, m_pCurPath) != 0))
+            {
+                tvCryptBox_DoubleClick(sender, e);
+            }
+        }
+
+        private void tvCryptBox_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == (char)13)
+            {
+                tvCryptBox_DoubleClick(sender, e);
+                e.Handled = true;
+            }
+        }
+
+        private void pictureBoxCurFolder_Click(object sender, System.EventArgs e)
+        {
+            DoChangeCryptBoxFolder();
+        }
+
         private void lblCryptBoxInfo_DoubleClick(object sender, System.EventArgs e)
         {
             // [P0024]-AAMGKZ01A
             DoChangeCryptBoxFolder();
         }
+        unsafe private void lvCryptBox_DoubleClick(object sender, System.EventArgs e)
+        {
+            System.Windows.Forms.ListViewItem lvi = GetFirstSelcted(lvCryptBox);
+            if (lvi != null)
+            {
+                PAPMExplorerItem* pItem = GetExplorerItem(m_FIDFileList, (int)lvi.Tag);
+                if (pItem->bFolder)
+                {
+                    SetFullPath(tvCryptBox, m_pTVFIDList, m_FIShellFolder, m_FIDesktopFolder, m_FPIDL, pItem->abyPath, true);
+                }
+                else
+                {
+                    // A file is decrypted to the temporary folder and started with the system's handler.
+                    try
+                    {
+                        System.Diagnostics.Process.Start(Module1.DoDecryptToTemp(m_pLSCryptAPI, Module1.GetString(pItem->abyPath)));
+                    }
+                    catch (Win32Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, Text);
+                    }
+                }
+            }
+        }
+
+        unsafe private void lvCryptBox_AfterLabelEdit(object sender, LabelEditEventArgs e)
+        {
+            if (e.Label == null)
+                return;
+            // The list is read again after a rename, so the edit itself is never applied.
+            e.CancelEdit = true;
+            PAPMExplorerItem* pItem = GetExplorerItem(m_FIDFileList, (int)lvCryptBox.Items[e.Item].Tag);
+            string sOld = Module1.GetString(pItem->abyPath);
+            string sNew = Path.Combine(Path.GetDirectoryName(sOld), e.Label);
+            if ((e.Label.Trim().Length == 0) || (e.Label.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0) || File.Exists(sNew) || Directory.Exists(sNew))
+                return;
+            if (pItem->bFolder)
+                Directory.Move(sOld, sNew);
+            else
+                File.Move(sOld, sNew);
+            DoLSUpdate(false);
+        }
+
         private void toolStripButtonRemove_Click(object sender, System.EventArgs e)
         {
             DoRemoveFile(lvCryptBox, true);
@@ -219,6 +306,44 @@ namespace CryptBox
             Module1.bcf(m_pLSOwner, 4u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
         }
 
+        unsafe private void toolStripButtonLockAllTV_Click(object sender, EventArgs e)
+        {
+            // The session key is forgotten and the decrypted copies are deleted.
+            m_pLSCryptAPI->bKeyValid = false;
+            for (int i = 0; i < 32; i++)
+                m_pLSCryptAPI->abyMasterKey[i] = 0;
+            Module1.avz(m_pCryptBox);
+            DoLSUpdate(true);
+        }
+
+        unsafe private void toolStripButtonAutoCryptFolder_Click(object sender, EventArgs e)
+        {
+            string sFolder = DoSelectFolder(Module1.GetString(m_pCryptBox->abyAutoCryptFolder));
+            if (sFolder != null)
+            {
+                Module1.SetString(m_pCryptBox->abyAutoCryptFolder, Module1.MAX_PATH, sFolder);
+                Module1.awg(m_pCryptBox, m_bTrayModeActive);
+            }
+        }
+
+        unsafe private void toolStripButtonReset_Click(object sender, EventArgs e)
+        {
+            Module1.DoSetDefaultSettings(m_pCryptBox);
+            DoChangeCryptBoxFolder(Module1.GetString(m_pCryptBox->abyBoxFolder));
+        }
+
+        // While the box is open, each file in the auto-crypt folder is moved, encrypted, into the box.
+        unsafe private void tmrUpdate_Tick(object sender, EventArgs e)
+        {
+            tmrUpdate.Stop();
+            string sFolder = Module1.GetString(m_pCryptBox->abyAutoCryptFolder);
+            if (m_SessionKeyValid && (sFolder.Length > 0) && Directory.Exists(sFolder) && (Directory.GetFiles(sFolder).Length > 0))
+            {
+                DoCryptFiles(sFolder, Directory.GetFiles(sFolder), Module1.GetString(m_pCryptBox->abyBoxFolder), true);
+            }
+            tmrUpdate.Start();
+        }
+
         private void toolStripButtonNewFolder_Click(object sender, EventArgs e)
         {
             DoCreateFolder();
@@ -234,12 +359,11 @@ namespace CryptBox
         {
             // [P0024]-AAMHRM01A
             bool bOneIsSel = false;
-            // A null e counts as no selection.
-            if (e != null)
+            // The state follows the whole selection, not only the item that just changed: a
+            // Ctrl+click that deselects one item leaves the others selected.
+            if (lvCryptBox.SelectedItems.Count > 0)
             {
-                // The state follows the item that just changed, not the total number of selected
-                // items.
-                bOneIsSel = e.IsSelected;
+                bOneIsSel = true;
             }
             toolStripButtonNewFolderLV.Enabled = bOneIsSel == false;
             toolStripButtonNewFileLV.Enabled = bOneIsSel == false;
@@ -388,6 +512,25 @@ namespace CryptBox
             toolStripMenuItemCloseAndReset.Enabled = true;
         }
 
+        private void contextMenuStripTray_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            contextMenuStripTray.Close();
+            if (e.ClickedItem == toolStripMenuItemClose)
+            {
+                btnClose_Click(sender, e);
+            }
+            else if (e.ClickedItem == toolStripMenuItemCloseAndReset)
+            {
+                toolStripButtonReset_Click(sender, e);
+                btnClose_Click(sender, e);
+            }
+        }
+
+        private void CryptBoxTray_MouseDown(object sender, MouseEventArgs e)
+        {
+            m_bLeftPressed = (e.Button == MouseButtons.Left);
+        }
+
         unsafe private void btnChkUpdate_Click(object sender, EventArgs e)
         {
             // [P0023]-AAGOED01A
@@ -398,6 +541,41 @@ namespace CryptBox
         {
             // [P0023]-AAGOFB01A
             Module1.bcw(m_pLSOwner, Module1.XLS_MAIL_Support(m_pLSOwner, 0), false);
+        }
+
+        unsafe private void tbbtnDSGVO_Click(object sender, EventArgs e)
+        {
+            Module1.bcw(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, "privacy"), false);
+        }
+
+        unsafe private void toolStripButtonService_Click(object sender, EventArgs e)
+        {
+            Module1.LSStartService(m_pLSOwner, !Module1.bdj(m_pLSOwner));
+        }
+
+        private void toolStripMenuItemAutostart_Click(object sender, EventArgs e)
+        {
+            using (Microsoft.Win32.RegistryKey key = GetAutostartKey())
+            {
+                if (key.GetValue("CryptBox") != null)
+                    key.DeleteValue("CryptBox");
+                else
+                    key.SetValue("CryptBox", "\"" + Application.ExecutablePath + "\"");
+                toolStripMenuItemAutostart.Checked = (key.GetValue("CryptBox") != null);
+            }
+        }
+
+        // Both close this window the normal way; Main then starts the program again.
+        private void btnAdminCall_Click(object sender, EventArgs e)
+        {
+            Program.g_sRestartArgs = "/admin";
+            btnClose_Click(sender, e);
+        }
+
+        private void tbbtnRunAsUser_Click(object sender, EventArgs e)
+        {
+            Program.g_sRestartArgs = "";
+            btnClose_Click(sender, e);
         }
 
         private void toolStripButtonClose2_Click(object sender, System.EventArgs e)
@@ -589,6 +767,11 @@ namespace CryptBox
             }
         }
 
+        private void btnMaximize_Click(object sender, EventArgs e)
+        {
+            WindowState = (WindowState == FormWindowState.Maximized) ? FormWindowState.Normal : FormWindowState.Maximized;
+        }
+
         private void lblTitle_DoubleClick(object sender, EventArgs e)
         {
             // [P0024]-AAMZXO01B
@@ -643,13 +826,21 @@ namespace CryptBox
 
         private void toolStripMenuItemOpen_Click(object sender, EventArgs e)
         {
-            CryptBoxTray_MouseClick(sender, null);
+            DoShowNormal();
         }
 
         private void TfrmCryptBox_Deactivate(object sender, System.EventArgs e)
         {
             // [P0024]-AAMZXR02A
             m_bLocPointValid = false;
+        }
+
+        private void TfrmCryptBox_Activated(object sender, System.EventArgs e)
+        {
+        }
+
+        private void TfrmCryptBox_FormClosing(object sender, FormClosingEventArgs e)
+        {
         }
 
         private void TfrmCryptBox_SizeChanged(object sender, System.EventArgs e)

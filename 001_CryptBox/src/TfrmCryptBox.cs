@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -322,6 +325,12 @@ namespace CryptBox
             bool bRetVal = Module1.bbw(m_pLSOwner, (sbyte*)null, true);
             // Toolbar visibility is recomputed after the registration call, so the buttons reflect
             // the state that call leaves behind.
+            DoSetToolbarVisible();
+            return bRetVal;
+        }
+
+        unsafe public void DoSetToolbarVisible()
+        {
             tbbtnRunAsAdmin.Visible = (!m_pCryptBox->bAdminCall && Module1.bdx(m_pLSOwner));
             tbbtnRunAsUser.Visible = (m_pCryptBox->bAdminCall && Module1.bdx(m_pLSOwner));
             btnReg.Visible = (!Module1.XLS_IsRegOK(m_pLSOwner, m_pProductID, true));
@@ -330,7 +339,6 @@ namespace CryptBox
             tbbtnAbout.Visible = true;
             tbbtnHelp.Visible = true;
             tbbtnUpdate.Visible = true;
-            return bRetVal;
         }
         // [P0023]-AAGGMI01A
         [return: MarshalAs(UnmanagedType.U1)]
@@ -444,6 +452,435 @@ namespace CryptBox
             return true;
         }
 
+        unsafe public TfrmCryptBox()
+        {
+            LSInitializeComponent();
+            m_pCryptBox = (TCryptBox*)Module1.ayv((uint)sizeof(TCryptBox));
+            m_pLSOwner = (TLSOwner*)Module1.ayv((uint)sizeof(TLSOwner));
+            m_pLSUserConfig = (TLSUserConfig*)Module1.ayv((uint)sizeof(TLSUserConfig));
+            m_pLSCryptAPI = (TLSCryptAPI*)Module1.ayv((uint)sizeof(TLSCryptAPI));
+            m_pZenritorTools = (TZenritorTools*)Module1.ayv((uint)sizeof(TZenritorTools));
+            m_pZenritorTools->pFileList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
+            m_pTVFIDList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
+            m_FIDFileList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
+            m_pCurPath = (sbyte*)Module1.ayv(Module1.MAX_PATH);
+            m_pLSOwner->pLSCryptAPI = m_pLSCryptAPI;
+            m_pLSCryptAPI->pCryptBox = m_pCryptBox;
+            m_dwSymmMethode = Module1.SYMM_AES;
+            m_dwSymmKeySize = 256;
+            m_bTrayModeActive = Module1.DoReadSettings(m_pCryptBox, m_bDefTrayModeActive);
+            ShowInTaskbar = !m_bTrayModeActive;
+            if ((m_pCryptBox->iWidth > 0) && (m_pCryptBox->iHeight > 0))
+            {
+                StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+                Bounds = new System.Drawing.Rectangle(m_pCryptBox->iLeft, m_pCryptBox->iTop, m_pCryptBox->iWidth, m_pCryptBox->iHeight);
+            }
+        }
 
+        unsafe public void ReleaseFormResources()
+        {
+            // Dispose may come twice; the records are freed once.
+            if (m_pCryptBox == null)
+                return;
+            if (components != null)
+                components.Dispose();
+            DoFreeTreeNodes(tvCryptBox.Nodes);
+            Module1.LSListClear(m_pTVFIDList, false);
+            Module1.LSListClear(m_FIDFileList, true);
+            Module1.LSListClear(m_pZenritorTools->pFileList, true);
+            Module1.azo(m_pTVFIDList);
+            Module1.azo(m_FIDFileList);
+            Module1.azo(m_pZenritorTools->pFileList);
+            Module1.azo(m_pZenritorTools);
+            Module1.azo(m_pCurPath);
+            Module1.delete(m_pLSCryptAPI, (ulong)sizeof(TLSCryptAPI));
+            Module1.azo(m_pLSUserConfig);
+            Module1.azo(m_pLSOwner);
+            Module1.azo(m_pCryptBox);
+            m_pTVFIDList = m_FIDFileList = null;
+            m_pZenritorTools = null;
+            m_pCurPath = null;
+            m_pLSCryptAPI = null;
+            m_pLSUserConfig = null;
+            m_pLSOwner = null;
+            m_pCryptBox = null;
+        }
+
+        // Every message goes to the default window procedure.
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool OnMsgApp(System.Windows.Forms.Message m)
+        {
+            return false;
+        }
+
+        unsafe public void OnShowApp()
+        {
+            Text = lblTitle.Text = CryptBoxTray.Text = new string(Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner));
+            DoSetToolbarVisible();
+            using (Microsoft.Win32.RegistryKey key = GetAutostartKey())
+                toolStripMenuItemAutostart.Checked = (key.GetValue("CryptBox") != null);
+            tmrStartUp.Start();
+        }
+
+        unsafe public void OnStartUpTimer()
+        {
+            tmrStartUp.Stop();
+            columnHeader1.Text = "Name";
+            columnHeader1.Width = 260;
+            lvCryptBox.Columns.Add("Size", 90, System.Windows.Forms.HorizontalAlignment.Right);
+            lvCryptBox.Columns.Add("Type", 110);
+            lvCryptBox.Columns.Add("Modified", 140);
+            CryptBoxTray.Visible = true;
+            m_bNotifyTrayOK = true;
+            Module1.DoStartLSNotifyThread(m_pLSOwner, &(m_pCryptBox->dwNotifyTrayThreadId));
+            DoLSUpdate(false);
+            tmrPaste.Start();
+            tmrStatus.Start();
+            tmrOnNotify.Start();
+            tmrUpdate.Start();
+        }
+
+        public Microsoft.Win32.RegistryKey GetAutostartKey()
+        {
+            return Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
+        }
+
+        public void DoShowNormal()
+        {
+            Show();
+            WindowState = System.Windows.Forms.FormWindowState.Normal;
+            Activate();
+        }
+
+        unsafe public void APMSaveWindowRect()
+        {
+            System.Drawing.Rectangle rc = (WindowState == System.Windows.Forms.FormWindowState.Normal) ? Bounds : RestoreBounds;
+            m_pCryptBox->iLeft = rc.Left;
+            m_pCryptBox->iTop = rc.Top;
+            m_pCryptBox->iWidth = rc.Width;
+            m_pCryptBox->iHeight = rc.Height;
+            Module1.DoWriteSettings(m_pCryptBox);
+        }
+
+        // The views, their toolbars and the column sort follow bEnable; Unlock all the opposite.
+        public void DoSetEnable([MarshalAs(UnmanagedType.U1)] bool bEnable, [MarshalAs(UnmanagedType.U1)] bool bAll)
+        {
+            m_bEnable = bEnable;
+            tvCryptBox.Enabled = bEnable;
+            lvCryptBox.Enabled = bEnable;
+            if (bAll)
+            {
+                toolStripLV.Enabled = bEnable;
+                toolStripButtonLockAllTV.Enabled = bEnable;
+                toolStripButtonChgPass.Enabled = bEnable;
+                toolStripButtonAutoCryptFolder.Enabled = bEnable;
+                toolStripButtonReset.Enabled = bEnable;
+                toolStripButtonUnLockAllTV.Enabled = !bEnable;
+            }
+            lvCryptBox_ItemSelectionChanged(lvCryptBox, null);
+        }
+
+        // Asks for the password while the box is locked (unless bNoAsk), then shows the box again
+        // in the tree and the list, keeping the current folder where it still exists.
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe public bool DoLSUpdate([MarshalAs(UnmanagedType.U1)] bool bNoAsk)
+        {
+            string sBox = Module1.GetString(m_pCryptBox->abyBoxFolder);
+            Directory.CreateDirectory(sBox);
+            if (!m_pLSCryptAPI->bKeyValid && !bNoAsk)
+                Module1.bcf(m_pLSOwner, 1u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
+            m_SessionKeyValid = m_pLSCryptAPI->bKeyValid;
+            lblCryptBoxInfo.Text = sBox + "    " + ((m_dwSymmMethode == Module1.SYMM_AES) ? "AES-" : "?-") + m_dwSymmKeySize;
+            DoFreeTreeNodes(tvCryptBox.Nodes);
+            tvCryptBox.Nodes.Clear();
+            Module1.LSListClear(m_pTVFIDList, false);
+            lvCryptBox.Items.Clear();
+            Module1.LSListClear(m_FIDFileList, true);
+            lblCurPath.Text = "";
+            if (m_SessionKeyValid)
+            {
+                System.Windows.Forms.TreeNode root = DoAddTreeNode(tvCryptBox.Nodes, sBox);
+                DoConvertTreeView2List(tvCryptBox, null, m_pTVFIDList, 1u, false);
+                root.Expand();
+                string sCur = Module1.GetString(m_pCurPath);
+                if (!((sCur == sBox) || sCur.StartsWith(sBox + Path.DirectorySeparatorChar)) || !Directory.Exists(sCur))
+                    Module1.SetString(m_pCurPath, Module1.MAX_PATH, sBox);
+                SetFullPath(tvCryptBox, m_pTVFIDList, m_FIShellFolder, m_FIDesktopFolder, m_FPIDL, (byte*)m_pCurPath, true);
+            }
+            DoSetEnable(m_SessionKeyValid, true);
+            return m_SessionKeyValid;
+        }
+
+        // A folder's node; a child that has no Tag stands for subfolders not yet read.
+        unsafe public System.Windows.Forms.TreeNode DoAddTreeNode(System.Windows.Forms.TreeNodeCollection pNodes, string sPath)
+        {
+            TCryptBoxItem pBI = new TCryptBoxItem();
+            pBI.pCrypttem = (PCrypttem*)Module1.ayv((uint)sizeof(PCrypttem));
+            Module1.SetString(pBI.pCrypttem->abyCryptFile, Module1.MAX_PATH, sPath);
+            pBI.bValid = true;
+            System.Windows.Forms.TreeNode node = pNodes.Add(Path.GetFileName(sPath));
+            node.Tag = pBI;
+            if (Directory.GetDirectories(sPath).Length > 0)
+                node.Nodes.Add("");
+            return node;
+        }
+
+        public void DoFreeTreeNodes(System.Windows.Forms.TreeNodeCollection pNodes)
+        {
+            foreach (System.Windows.Forms.TreeNode node in pNodes)
+            {
+                DoFreeTreeNodes(node.Nodes);
+                if (node.Tag != null)
+                    ((TCryptBoxItem)node.Tag).Dispose();
+            }
+        }
+
+        unsafe public void SetRecursive(System.Windows.Forms.TreeNode treeNode, TLSList* pLSList, uint dwType, [MarshalAs(UnmanagedType.U1)] bool bOwnAlloc)
+        {
+            TCryptBoxItem pBI = (TCryptBoxItem)treeNode.Tag;
+            if ((dwType == 1) && (pBI != null) && (pBI.pCrypttem != null))
+            {
+                // With bOwnAlloc the list gets its own copy, which its owner frees.
+                PCrypttem* pItem = pBI.pCrypttem;
+                if (bOwnAlloc)
+                {
+                    pItem = (PCrypttem*)Module1.ayv((uint)sizeof(PCrypttem));
+                    *pItem = *pBI.pCrypttem;
+                }
+                Module1.LSListAdd(pLSList, pItem);
+            }
+            foreach (System.Windows.Forms.TreeNode tNode in treeNode.Nodes)
+            {
+                SetRecursive(tNode, pLSList, dwType, bOwnAlloc);
+            }
+        }
+
+        // The node of a folder, expanding its parents' nodes where needed.
+        unsafe public System.Windows.Forms.TreeNode DoFindFolderNode(System.Windows.Forms.TreeView ptv, TLSList* pTVFIDList, string sPath)
+        {
+            for (int i = 0; GetCrypttem(pTVFIDList, i) != null; i++)
+            {
+                if (string.Compare(Module1.GetString(GetCrypttem(pTVFIDList, i)->abyCryptFile), sPath, true) == 0)
+                    return DoFindTreeViewNode(ptv, GetCrypttem(pTVFIDList, i), 1u);
+            }
+            string sParent = Path.GetDirectoryName(sPath);
+            System.Windows.Forms.TreeNode parent = (sParent != null) ? DoFindFolderNode(ptv, pTVFIDList, sParent) : null;
+            if ((parent == null) || parent.IsExpanded)
+                return null;
+            parent.Expand();
+            return DoFindFolderNode(ptv, pTVFIDList, sPath);
+        }
+
+        // Makes the folder the current one and fills the list with its folders and files.
+        unsafe public void SetFullPath(System.Windows.Forms.TreeView ptv, TLSList* pTVFIDList, IShellFolder* pShellFolder, IShellFolder* pDesktopFolder, _ITEMIDLIST* pIDL, byte* pPath, [MarshalAs(UnmanagedType.U1)] bool bSelectNode)
+        {
+            string sPath = Module1.GetString(pPath);
+            Module1.SetString(m_pCurPath, Module1.MAX_PATH, sPath);
+            lblCurPath.Text = sPath;
+            lvCryptBox.BeginUpdate();
+            lvCryptBox.Items.Clear();
+            Module1.LSListClear(m_FIDFileList, true);
+            foreach (string sEntry in Directory.GetDirectories(sPath).OrderBy(s => s).Concat(Directory.GetFiles(sPath).OrderBy(s => s)))
+            {
+                FileInfo fi = new FileInfo(sEntry);
+                if (fi.Name == Module1.KEY_FILE)
+                    continue;
+                PAPMExplorerItem* pItem = (PAPMExplorerItem*)Module1.ayv((uint)sizeof(PAPMExplorerItem));
+                Module1.SetString(pItem->abyPath, Module1.MAX_PATH, sEntry);
+                pItem->bFolder = Directory.Exists(sEntry);
+                pItem->qwSize = pItem->bFolder ? 0 : fi.Length;
+                pItem->qwModified = fi.LastWriteTime.Ticks;
+                System.Windows.Forms.ListViewItem lvi = new System.Windows.Forms.ListViewItem(new string[] { fi.Name,
+                    pItem->bFolder ? "" : ((pItem->qwSize + 1023) / 1024).ToString("N0") + " KB",
+                    pItem->bFolder ? "Folder" : ((fi.Extension.Length > 1) ? fi.Extension.Substring(1).ToUpper() + " file" : "File"),
+                    new DateTime(pItem->qwModified).ToString("g") });
+                lvi.Tag = (int)Module1.azg(m_FIDFileList);
+                Module1.LSListAdd(m_FIDFileList, pItem);
+                lvCryptBox.Items.Add(lvi);
+            }
+            lvCryptBox.EndUpdate();
+            lvCryptBox_ItemSelectionChanged(lvCryptBox, null);
+            System.Windows.Forms.TreeNode node = bSelectNode ? DoFindFolderNode(ptv, pTVFIDList, sPath) : null;
+            if (node != null)
+                ptv.SelectedNode = node;
+        }
+
+        unsafe public string[] GetSelectedPaths(System.Windows.Forms.ListView lv)
+        {
+            List<string> paths = new List<string>();
+            foreach (System.Windows.Forms.ListViewItem lvi in lv.SelectedItems)
+                paths.Add(Module1.GetString(GetExplorerItem(m_FIDFileList, (int)lvi.Tag)->abyPath));
+            return paths.ToArray();
+        }
+
+        // Selects the row of the path and starts its label edit.
+        unsafe public void DoBeginEdit(string sPath)
+        {
+            foreach (System.Windows.Forms.ListViewItem lvi in lvCryptBox.Items)
+            {
+                if (Module1.GetString(GetExplorerItem(m_FIDFileList, (int)lvi.Tag)->abyPath) == sPath)
+                {
+                    lvi.Selected = true;
+                    lvi.BeginEdit();
+                }
+            }
+        }
+
+        unsafe public void DoCreateFolder()
+        {
+            string sPath = Module1.DoGetFreeName(Module1.GetString(m_pCurPath), "New folder");
+            Directory.CreateDirectory(sPath);
+            DoLSUpdate(false);
+            DoBeginEdit(sPath);
+        }
+
+        unsafe public void DoCreateFile()
+        {
+            string sPath = Module1.DoGetFreeName(Module1.GetString(m_pCurPath), "New file.txt");
+            Module1.DoEncryptFile(m_pLSCryptAPI, new MemoryStream(), sPath);
+            DoLSUpdate(false);
+            DoBeginEdit(sPath);
+        }
+
+        public void DoRemoveFile(System.Windows.Forms.ListView lv, [MarshalAs(UnmanagedType.U1)] bool bAsk)
+        {
+            string[] asPaths = GetSelectedPaths(lv);
+            if ((asPaths.Length == 0) || (bAsk && (System.Windows.Forms.MessageBox.Show("Remove the " + asPaths.Length + " selected item(s) from the box?", Text,
+                System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes)))
+                return;
+            foreach (string sPath in asPaths)
+            {
+                if (Directory.Exists(sPath))
+                    Directory.Delete(sPath, true);
+                else
+                    File.Delete(sPath);
+            }
+            DoLSUpdate(false);
+        }
+
+        unsafe public void DoCopyFile(System.Windows.Forms.ListView lv, [MarshalAs(UnmanagedType.U1)] bool bCut)
+        {
+            Module1.LSListClear(m_pZenritorTools->pFileList, true);
+            foreach (string sPath in GetSelectedPaths(lv))
+                Module1.LSListAdd(m_pZenritorTools->pFileList, Module1.LSAllocString(sPath));
+            m_pZenritorTools->bCut = bCut;
+            toolStripButtonPasteLV.Enabled = toolStripButtonPasteLV.Visible = Module1.bca(m_pZenritorTools);
+        }
+
+        // Copies or moves the clipboard's items into the current folder under free names.
+        unsafe public void DoPasteFile(System.Windows.Forms.ListView lv)
+        {
+            string sCur = Module1.GetString(m_pCurPath);
+            for (uint i = 0; i < Module1.azg(m_pZenritorTools->pFileList); i++)
+            {
+                string sSrc = Module1.GetString(Module1.azf(m_pZenritorTools->pFileList, i));
+                string sDst = Module1.DoGetFreeName(sCur, Path.GetFileName(sSrc));
+                if (Directory.Exists(sSrc) && m_pZenritorTools->bCut)
+                    Directory.Move(sSrc, sDst);
+                else if (Directory.Exists(sSrc))
+                    Module1.DoCopyFolder(sSrc, sDst);
+                else if (File.Exists(sSrc) && m_pZenritorTools->bCut)
+                    File.Move(sSrc, sDst);
+                else if (File.Exists(sSrc))
+                    File.Copy(sSrc, sDst);
+            }
+            if (m_pZenritorTools->bCut)
+                Module1.LSListClear(m_pZenritorTools->pFileList, true);
+            DoLSUpdate(false);
+        }
+
+        public string DoSelectFolder(string sStart)
+        {
+            using (System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog())
+            {
+                dlg.SelectedPath = sStart;
+                return (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK) ? dlg.SelectedPath : null;
+            }
+        }
+
+        unsafe public void DoAddFile(System.Windows.Forms.ListView lv)
+        {
+            if (openFileDialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+                DoCryptFiles(Path.GetDirectoryName(openFileDialog.FileNames[0]), openFileDialog.FileNames, Module1.GetString(m_pCurPath), false);
+        }
+
+        public void DoAddFolder(System.Windows.Forms.ListView lv)
+        {
+            string sFolder = DoSelectFolder(null);
+            if (sFolder != null)
+                DoAddFolder(lv, sFolder);
+        }
+
+        unsafe public void DoAddFolder(System.Windows.Forms.ListView lv, string sFolder)
+        {
+            string sDst = Module1.DoGetFreeName(Module1.GetString(m_pCurPath), Path.GetFileName(sFolder));
+            DoCryptFiles(sFolder, Module1.DoCreateFolders(sFolder, sDst), sDst, false);
+        }
+
+        // Encrypts the files below sSrcRoot to the same places below sDstRoot (free names), with
+        // progress; the cancel button or Esc stops it between files. bMove deletes each original.
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe public bool DoCryptFiles(string sSrcRoot, string[] asFiles, string sDstRoot, [MarshalAs(UnmanagedType.U1)] bool bMove)
+        {
+            m_bGlobalAbort = false;
+            m_pLSOwner->fAbort = 0;
+            btnCancelProgress.Enabled = true;
+            progressBar.Value = progressBar.Minimum = 0;
+            progressBar.Maximum = asFiles.Length;
+            progressBar.Step = 1;
+            foreach (string sFile in asFiles)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                if (m_bGlobalAbort || (m_pLSOwner->fAbort != 0))
+                    break;
+                lblProgressInfo.Text = Path.GetFileName(sFile);
+                string sDst = Path.Combine(sDstRoot, sFile.Substring(sSrcRoot.Length).TrimStart(Path.DirectorySeparatorChar));
+                using (FileStream fs = File.OpenRead(sFile))
+                    Module1.DoEncryptFile(m_pLSCryptAPI, fs, Module1.DoGetFreeName(Path.GetDirectoryName(sDst), Path.GetFileName(sDst)));
+                if (bMove)
+                    File.Delete(sFile);
+                progressBar.PerformStep();
+            }
+            bool bRetVal = !m_bGlobalAbort;
+            btnCancelProgress.Enabled = false;
+            lblProgressInfo.Text = "";
+            DoLSUpdate(false);
+            return bRetVal;
+        }
+
+        // Starts a file drag of the selected items' decrypted copies once the mouse, pressed on
+        // them, moved past the drag size.
+        unsafe public void DoDragFiles(System.Windows.Forms.MouseEventArgs e)
+        {
+            System.Drawing.Size size = System.Windows.Forms.SystemInformation.DragSize;
+            if (m_bMouseDown && (e.Button == System.Windows.Forms.MouseButtons.Left) && (lvCryptBox.SelectedItems.Count > 0)
+                && ((Math.Abs(e.X - m_xDown) > size.Width) || (Math.Abs(e.Y - m_yDown) > size.Height)))
+            {
+                m_bMouseDown = false;
+                string[] asFiles = GetSelectedPaths(lvCryptBox);
+                for (int i = 0; i < asFiles.Length; i++)
+                    asFiles[i] = Module1.DoDecryptToTemp(m_pLSCryptAPI, asFiles[i]);
+                lvCryptBox.DoDragDrop(new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, asFiles), System.Windows.Forms.DragDropEffects.Copy);
+            }
+        }
+
+        public void DoChangeCryptBoxFolder()
+        {
+            unsafe
+            {
+                string sFolder = DoSelectFolder(Module1.GetString(m_pCryptBox->abyBoxFolder));
+                if (sFolder != null)
+                    DoChangeCryptBoxFolder(sFolder);
+            }
+        }
+
+        // Saves the box folder, locks, and opens the box there.
+        unsafe public void DoChangeCryptBoxFolder(string sFolder)
+        {
+            Module1.SetString(m_pCryptBox->abyBoxFolder, Module1.MAX_PATH, sFolder);
+            Module1.awg(m_pCryptBox, m_bTrayModeActive);
+            toolStripButtonLockAllTV_Click(this, EventArgs.Empty);
+            DoLSUpdate(false);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using CryptBoxx64;
 
 public class TABYWipeInternetItem : tag_TABYWipeInternetItem, IDisposable
 {

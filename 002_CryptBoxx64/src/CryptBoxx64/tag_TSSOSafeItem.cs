@@ -34,6 +34,19 @@ namespace CryptBoxx64
         public bool bValid;
         public unsafe TAPMInternetSettings* pAPMWipeInternetSettings;
     }
+    public class tag_TSSOItem
+    {
+        public bool bAlloced;
+        public unsafe TLSSingleSignOnINI* pLSSingleSignOnINI;
+    }
+    /// <summary>
+    /// A tree node's item: pCrypttem holds the folder's path.
+    /// </summary>
+    public class tag_TCryptBoxItem
+    {
+        public bool bValid;
+        public unsafe PCrypttem* pCrypttem;
+    }
 
 
 
@@ -94,6 +107,44 @@ namespace CryptBoxx64
             m_col = 0;
             m_dwType = 1u;
             m_sorting = sorting;
+        }
+
+        /// <summary>
+        /// Compares the column's text by kind: 1 text (case-insensitive), 2 date, 3 the number
+        /// that the text shows (an empty text comes first). Descending reverses the result.
+        /// </summary>
+        public int Compare(object x, object y)
+        {
+            string sX = GetText(x), sY = GetText(y);
+            int iRet;
+            if (m_dwType == 2)
+            {
+                DateTime dtX, dtY;
+                DateTime.TryParse(sX, out dtX);
+                DateTime.TryParse(sY, out dtY);
+                iRet = DateTime.Compare(dtX, dtY);
+            }
+            else if (m_dwType == 3)
+            {
+                iRet = GetNumber(sX).CompareTo(GetNumber(sY));
+            }
+            else
+            {
+                iRet = String.Compare(sX, sY, StringComparison.CurrentCultureIgnoreCase);
+            }
+            return (m_sorting == SortOrder.Descending) ? -iRet : iRet;
+        }
+
+        private string GetText(object o)
+        {
+            ListViewItem lvi = (ListViewItem)o;
+            return (m_col < lvi.SubItems.Count) ? lvi.SubItems[m_col].Text : "";
+        }
+
+        private static long GetNumber(string s)
+        {
+            long l;
+            return long.TryParse(new string(Array.FindAll(s.ToCharArray(), Char.IsDigit)), out l) ? l : -1;
         }
     }
 

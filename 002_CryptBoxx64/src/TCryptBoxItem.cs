@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+using CryptBoxx64;
+
+public class TCryptBoxItem : tag_TCryptBoxItem, IDisposable
+{
+	private unsafe void  FreeCrypttem()
+	{
+		PCrypttem* data = pCrypttem;
+		if (data != null)
+		{
+			Module1.delete((void*)data, (ulong)sizeof(PCrypttem));
+		}
+		pCrypttem = (PCrypttem*)(void*)null;
+	}
+
+	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			FreeCrypttem();
+		}
+	}
+	public void  Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}

@@ -482,6 +482,8 @@ namespace CryptBox
             // Dispose may come twice; the records are freed once.
             if (m_pCryptBox == null)
                 return;
+            // Mono takes a visible tray icon down only while it is shown, not when it is disposed.
+            CryptBoxTray.Visible = false;
             if (components != null)
                 components.Dispose();
             DoFreeTreeNodes(tvCryptBox.Nodes);

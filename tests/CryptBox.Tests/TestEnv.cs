@@ -43,20 +43,42 @@ static unsafe class TestEnv
         return (T)o.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
     }
 
-    // Answers the next modal dialog on this thread: a timer finds it while it waits.
-    public static void Answer(Action<Form> answer)
+    static readonly System.Collections.Generic.Queue<Action<Form>> s_Answers = new System.Collections.Generic.Queue<Action<Form>>();
+    static Form s_LastDialog;
+    [ThreadStatic]
+    static Timer s_Timer;
+
+    // Answers the modal dialogs that this thread opens next, one answer each, in order.
+    public static void Answer(params Action<Form>[] answers)
     {
-        Timer t = new Timer { Interval = 50 };
-        t.Tick += (s, e) =>
+        s_Answers.Clear();
+        foreach (Action<Form> a in answers)
+            s_Answers.Enqueue(a);
+        if (s_Timer != null)
+            return;
+        s_Timer = new Timer { Interval = 50 };
+        s_Timer.Tick += (s, e) =>
         {
             Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-            if (f != null)
+            if ((f != null) && (f != s_LastDialog) && (s_Answers.Count > 0))
             {
-                t.Dispose();
-                answer(f);
+                s_LastDialog = f;
+                s_Answers.Dequeue()(f);
             }
         };
-        t.Start();
+        s_Timer.Start();
+    }
+
+    // Lets the window's timers and messages run until the condition holds (or 5 s passed).
+    public static bool Pump(Func<bool> until)
+    {
+        System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+        while (!until() && (sw.ElapsedMilliseconds < 5000))
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(20);
+        }
+        return until();
     }
 
     // Fills the dialog's text boxes in order and presses OK.
@@ -85,6 +107,13 @@ static unsafe class TestEnv
         Assert.Null(Module1.bcf(frm.m_pLSOwner, 1u, asEntries));
         Assert.True(frm.DoLSUpdate(false));
         return frm;
+    }
+
+    // Shows the window and lets its start run as the program's would.
+    public static void Show(TfrmCryptBox frm)
+    {
+        frm.Show();
+        Assert.True(Pump(() => !frm.tmrStartUp.Enabled));
     }
 
     public static string[] Rows(TfrmCryptBox frm)

@@ -50,7 +50,7 @@ public static unsafe partial class Module1
     {
         try
         {
-            Process.Start((pURL != null) ? GetString(pURL) : HOMEPAGE);
+            LSStartFile((pURL != null) ? GetString(pURL) : HOMEPAGE);
             return true;
         }
         catch (Win32Exception)

@@ -261,6 +261,20 @@ public static unsafe partial class Module1
         }
     }
 
+    // Starts a file or a link with the system's handler. Mono on Linux does not hand a document
+    // to xdg-open itself, so that is asked when the plain start fails.
+    public static void LSStartFile(string sFile)
+    {
+        try
+        {
+            System.Diagnostics.Process.Start(sFile);
+        }
+        catch (System.ComponentModel.Win32Exception)
+        {
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + sFile + "\"") { UseShellExecute = false });
+        }
+    }
+
     public static string GetTempFolder()
     {
         return Path.Combine(Path.GetTempPath(), "CryptBox");

@@ -107,7 +107,7 @@ namespace CryptBox
         private void lvCryptBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             // [P0024]-AAMERN01A
-            if ((e.Control) && (e.KeyValue == 'A'))
+            if ((e.Control) && (e.KeyCode == Keys.A))
             {
                 // [P0024]-AAMFHW01A
                 e.Handled = true;
@@ -237,7 +237,7 @@ namespace CryptBox
                     // A file is decrypted to the temporary folder and started with the system's handler.
                     try
                     {
-                        System.Diagnostics.Process.Start(Module1.DoDecryptToTemp(m_pLSCryptAPI, Module1.GetString(pItem->abyPath)));
+                        Module1.LSStartFile(Module1.DoDecryptToTemp(m_pLSCryptAPI, Module1.GetString(pItem->abyPath)));
                     }
                     catch (Win32Exception ex)
                     {

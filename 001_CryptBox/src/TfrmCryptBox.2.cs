@@ -782,8 +782,10 @@ namespace CryptBox
         {
             // [P0024]-AAMYCQ01A
             // [P0024]-AAMZUS01A
-            WindowState = FormWindowState.Minimized;
+            // Hidden first: Mono reports no VisibleChanged for hiding a window already minimized,
+            // and the balloon tip waits for it.
             Hide();
+            WindowState = FormWindowState.Minimized;
        }
 
         unsafe private void btnClose_Click(object sender, EventArgs e)
@@ -816,10 +818,10 @@ namespace CryptBox
                 else
                 {
                     // [P0024]-AAMZWP01A
-                    WindowState = FormWindowState.Minimized;
-                    // Minimizing also hides the window, so it leaves the taskbar and stays
+                    // The window is hidden as it is minimized, so it leaves the taskbar and stays
                     // reachable through the tray icon.
                     Hide();
+                    WindowState = FormWindowState.Minimized;
                 }
             }
         }

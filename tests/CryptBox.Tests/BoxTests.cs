@@ -26,8 +26,10 @@ public unsafe class BoxTests
         TestEnv.Open(sBox, "right").Dispose();
         TfrmCryptBox frm = new TfrmCryptBox();
         Module1.SetString(frm.m_pCryptBox->abyBoxFolder, Module1.MAX_PATH, sBox);
-        TestEnv.Answer(TestEnv.Enter("wrong"), TestEnv.Press(DialogResult.OK));
+        System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
+        TestEnv.Answer(TestEnv.Enter("wrong"), TestEnv.Note(seen));
         Assert.False(frm.DoLSUpdate(false));
+        Assert.Equal(new[] { "CryptBox: The password is wrong." }, seen);
         Assert.Empty(TestEnv.Get<TreeView>(frm, "tvCryptBox").Nodes);
         Assert.True(TestEnv.Get<ToolStripButton>(frm, "toolStripButtonUnLockAllTV").Enabled);
         Assert.False(TestEnv.Get<ToolStripButton>(frm, "toolStripButtonLockAllTV").Enabled);

@@ -93,6 +93,16 @@ static unsafe class TestEnv
         };
     }
 
+    // Writes down a message box's caption and text, then presses OK.
+    public static Action<Form> Note(System.Collections.Generic.List<string> seen)
+    {
+        return f =>
+        {
+            seen.Add(f.Text + ": " + Get<string>(f, "msgbox_text"));
+            f.DialogResult = DialogResult.OK;
+        };
+    }
+
     public static Action<Form> Press(DialogResult result)
     {
         return f => f.DialogResult = result;

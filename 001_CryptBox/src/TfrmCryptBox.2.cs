@@ -767,9 +767,21 @@ namespace CryptBox
             }
         }
 
-        private void btnMaximize_Click(object sender, EventArgs e)
+        unsafe private void btnMaximize_Click(object sender, EventArgs e)
         {
+            // The normal rectangle is saved before the window is maximized.
+            if (WindowState == FormWindowState.Normal)
+            {
+                APMSaveWindowRect();
+            }
+            Rectangle rc = Bounds;
             WindowState = (WindowState == FormWindowState.Maximized) ? FormWindowState.Normal : FormWindowState.Maximized;
+            // Mono keeps a tool window's size whatever its state, so there the bounds follow here.
+            if (Bounds == rc)
+            {
+                Bounds = (WindowState == FormWindowState.Maximized) ? Screen.FromControl(this).WorkingArea
+                    : new Rectangle(m_pCryptBox->iLeft, m_pCryptBox->iTop, m_pCryptBox->iWidth, m_pCryptBox->iHeight);
+            }
         }
 
         private void lblTitle_DoubleClick(object sender, EventArgs e)

@@ -32,10 +32,13 @@ public unsafe class StartTests
     {
         TfrmCryptBox frm = TestEnv.Open(TestEnv.NewDir());
         TestEnv.Show(frm);
+        Rectangle rc = frm.Bounds;
         TestEnv.Call(frm, "btnMaximize_Click", null, EventArgs.Empty);
         Assert.Equal(FormWindowState.Maximized, frm.WindowState);
+        Assert.Equal(Screen.FromControl(frm).WorkingArea.Size, frm.Size);
         TestEnv.Call(frm, "lblTitle_DoubleClick", null, EventArgs.Empty);
         Assert.Equal(FormWindowState.Normal, frm.WindowState);
+        Assert.Equal(rc, frm.Bounds);
         frm.Location = new Point(100, 100);
         TestEnv.Call(frm, "toolStrip_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
         TestEnv.Call(frm, "toolStrip_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 40, 25, 0));

@@ -337,9 +337,10 @@ namespace CryptBox
         {
             tmrUpdate.Stop();
             string sFolder = Module1.GetString(m_pCryptBox->abyAutoCryptFolder);
-            if (m_SessionKeyValid && (sFolder.Length > 0) && Directory.Exists(sFolder) && (Directory.GetFiles(sFolder).Length > 0))
+            string[] asFiles = (m_SessionKeyValid && Directory.Exists(sFolder)) ? Directory.GetFiles(sFolder) : new string[0];
+            if (asFiles.Length > 0)
             {
-                DoCryptFiles(sFolder, Directory.GetFiles(sFolder), Module1.GetString(m_pCryptBox->abyBoxFolder), true);
+                DoCryptFiles(sFolder, asFiles, Module1.GetString(m_pCryptBox->abyBoxFolder), true);
             }
             tmrUpdate.Start();
         }

@@ -866,14 +866,11 @@ namespace CryptBox
             }
         }
 
-        public void DoChangeCryptBoxFolder()
+        unsafe public void DoChangeCryptBoxFolder()
         {
-            unsafe
-            {
-                string sFolder = DoSelectFolder(Module1.GetString(m_pCryptBox->abyBoxFolder));
-                if (sFolder != null)
-                    DoChangeCryptBoxFolder(sFolder);
-            }
+            string sFolder = DoSelectFolder(Module1.GetString(m_pCryptBox->abyBoxFolder));
+            if (sFolder != null)
+                DoChangeCryptBoxFolder(sFolder);
         }
 
         // Saves the box folder, locks, and opens the box there.

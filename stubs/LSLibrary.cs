@@ -120,19 +120,25 @@ public static unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool bdx(TLSOwner* pLSOwner) { return true; }
 
-    // True when another CryptBox runs: it is asked to show its window.
+    // True when another CryptBox runs: it is asked to show its window. After a crash the number
+    // in the file may belong to another program; Mono names another Mono program after the
+    // runtime, so there its command line tells.
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool LSIsOtherInstance()
     {
         string sPidFile = Path.Combine(GetSettingsFolder(), "CryptBox.pid");
+        string sName = Process.GetCurrentProcess().ProcessName;
         int iPid;
         if (File.Exists(sPidFile) && int.TryParse(File.ReadAllText(sPidFile), out iPid))
         {
             try
             {
-                Process.GetProcessById(iPid);
-                File.WriteAllText(Path.Combine(GetSettingsFolder(), "CryptBox.show"), "");
-                return true;
+                string sCmdLine = "/proc/" + iPid + "/cmdline";
+                if ((Process.GetProcessById(iPid).ProcessName == sName) || (File.Exists(sCmdLine) && File.ReadAllText(sCmdLine).Contains(sName + ".exe")))
+                {
+                    File.WriteAllText(Path.Combine(GetSettingsFolder(), "CryptBox.show"), "");
+                    return true;
+                }
             }
             catch (ArgumentException)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -332,12 +333,16 @@ namespace CryptBox
             DoChangeCryptBoxFolder(Module1.GetString(m_pCryptBox->abyBoxFolder));
         }
 
-        // While the box is open, each file in the auto-crypt folder is moved, encrypted, into the box.
+        // While the box is open, each file in the auto-crypt folder that did not change for a whole
+        // tick is moved, encrypted, into the box.
         unsafe private void tmrUpdate_Tick(object sender, EventArgs e)
         {
             tmrUpdate.Stop();
             string sFolder = Module1.GetString(m_pCryptBox->abyAutoCryptFolder);
             string[] asFiles = (m_SessionKeyValid && Directory.Exists(sFolder)) ? Directory.GetFiles(sFolder) : new string[0];
+            Dictionary<string, string> files = asFiles.ToDictionary(s => s, s => new FileInfo(s).Length + "/" + File.GetLastWriteTimeUtc(s).Ticks);
+            asFiles = asFiles.Where(s => m_AutoCryptFiles.ContainsKey(s) && (m_AutoCryptFiles[s] == files[s])).ToArray();
+            m_AutoCryptFiles = files;
             if (asFiles.Length > 0)
             {
                 DoCryptFiles(sFolder, asFiles, Module1.GetString(m_pCryptBox->abyBoxFolder), true);
@@ -513,7 +518,7 @@ namespace CryptBox
             toolStripMenuItemCloseAndReset.Enabled = true;
         }
 
-        private void contextMenuStripTray_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        unsafe private void contextMenuStripTray_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             contextMenuStripTray.Close();
             if (e.ClickedItem == toolStripMenuItemClose)
@@ -522,7 +527,7 @@ namespace CryptBox
             }
             else if (e.ClickedItem == toolStripMenuItemCloseAndReset)
             {
-                toolStripButtonReset_Click(sender, e);
+                Module1.DoSetDefaultSettings(m_pCryptBox);
                 btnClose_Click(sender, e);
             }
         }
@@ -551,7 +556,7 @@ namespace CryptBox
 
         unsafe private void toolStripButtonService_Click(object sender, EventArgs e)
         {
-            Module1.LSStartService(m_pLSOwner, !Module1.bdj(m_pLSOwner));
+            Module1.LSStartService(m_pLSOwner, sender == toolStripButtonServiceStart);
         }
 
         private void toolStripMenuItemAutostart_Click(object sender, EventArgs e)
@@ -777,6 +782,7 @@ namespace CryptBox
             }
             Rectangle rc = Bounds;
             WindowState = (WindowState == FormWindowState.Maximized) ? FormWindowState.Normal : FormWindowState.Maximized;
+            m_bMaximized = (WindowState == FormWindowState.Maximized);
             // Mono keeps a tool window's size whatever its state, so there the bounds follow here.
             if (Bounds == rc)
             {

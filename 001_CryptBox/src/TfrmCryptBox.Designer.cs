@@ -186,6 +186,10 @@ namespace CryptBox
         // [P0024]-AANBRS01A
         public System.ValueType m_iCurColumn;
 
+        public bool m_bMaximized = false;
+        // Each file of the auto-crypt folder as the last tick saw it: size and time written.
+        public System.Collections.Generic.Dictionary<string, string> m_AutoCryptFiles = new System.Collections.Generic.Dictionary<string, string>();
+
 
         void InitializeComponent()
         {

@@ -556,11 +556,16 @@ namespace CryptBox
 
         unsafe public void APMSaveWindowRect()
         {
-            System.Drawing.Rectangle rc = (WindowState == System.Windows.Forms.FormWindowState.Normal) ? Bounds : RestoreBounds;
-            m_pCryptBox->iLeft = rc.Left;
-            m_pCryptBox->iTop = rc.Top;
-            m_pCryptBox->iWidth = rc.Width;
-            m_pCryptBox->iHeight = rc.Height;
+            // While maximized, the normal rectangle that btnMaximize_Click saved stays: Mono's
+            // RestoreBounds follows the maximized bounds.
+            if (!m_bMaximized)
+            {
+                System.Drawing.Rectangle rc = (WindowState == System.Windows.Forms.FormWindowState.Normal) ? Bounds : RestoreBounds;
+                m_pCryptBox->iLeft = rc.Left;
+                m_pCryptBox->iTop = rc.Top;
+                m_pCryptBox->iWidth = rc.Width;
+                m_pCryptBox->iHeight = rc.Height;
+            }
             Module1.DoWriteSettings(m_pCryptBox);
         }
 
@@ -776,6 +781,9 @@ namespace CryptBox
             for (uint i = 0; i < Module1.azg(m_pZenritorTools->pFileList); i++)
             {
                 string sSrc = Module1.GetString(Module1.azf(m_pZenritorTools->pFileList, i));
+                // A cut item pasted into its own folder, or a folder into itself or below it, stays.
+                if (m_pZenritorTools->bCut && ((Path.GetDirectoryName(sSrc) == sCur) || (sCur + Path.DirectorySeparatorChar).StartsWith(sSrc + Path.DirectorySeparatorChar)))
+                    continue;
                 string sDst = Module1.DoGetFreeName(sCur, Path.GetFileName(sSrc));
                 if (Directory.Exists(sSrc) && m_pZenritorTools->bCut)
                     Directory.Move(sSrc, sDst);
@@ -803,7 +811,7 @@ namespace CryptBox
         unsafe public void DoAddFile(System.Windows.Forms.ListView lv)
         {
             if (openFileDialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
-                DoCryptFiles(Path.GetDirectoryName(openFileDialog.FileNames[0]), openFileDialog.FileNames, Module1.GetString(m_pCurPath), false);
+                DoCryptFiles(null, openFileDialog.FileNames, Module1.GetString(m_pCurPath), false);
         }
 
         public void DoAddFolder(System.Windows.Forms.ListView lv)
@@ -819,8 +827,9 @@ namespace CryptBox
             DoCryptFiles(sFolder, Module1.DoCreateFolders(sFolder, sDst), sDst, false);
         }
 
-        // Encrypts the files below sSrcRoot to the same places below sDstRoot (free names), with
-        // progress; the cancel button or Esc stops it between files. bMove deletes each original.
+        // Encrypts the files below sSrcRoot to the same places below sDstRoot (free names; with no
+        // sSrcRoot each file goes right into sDstRoot), with progress; the cancel button or Esc
+        // stops it between files. bMove deletes each original.
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool DoCryptFiles(string sSrcRoot, string[] asFiles, string sDstRoot, [MarshalAs(UnmanagedType.U1)] bool bMove)
         {
@@ -836,7 +845,7 @@ namespace CryptBox
                 if (m_bGlobalAbort || (m_pLSOwner->fAbort != 0))
                     break;
                 lblProgressInfo.Text = Path.GetFileName(sFile);
-                string sDst = Path.Combine(sDstRoot, sFile.Substring(sSrcRoot.Length).TrimStart(Path.DirectorySeparatorChar));
+                string sDst = Path.Combine(sDstRoot, (sSrcRoot == null) ? Path.GetFileName(sFile) : sFile.Substring(sSrcRoot.Length).TrimStart(Path.DirectorySeparatorChar));
                 using (FileStream fs = File.OpenRead(sFile))
                     Module1.DoEncryptFile(m_pLSCryptAPI, fs, Module1.DoGetFreeName(Path.GetDirectoryName(sDst), Path.GetFileName(sDst)));
                 if (bMove)

@@ -168,7 +168,12 @@ public unsafe class BoxTests
         TestEnv.Call(frm, "toolStripButtonAutoCryptFolder_Click", null, EventArgs.Empty);
         Assert.Equal("", Module1.GetString(frm.m_pCryptBox->abyAutoCryptFolder));
         Module1.SetString(frm.m_pCryptBox->abyAutoCryptFolder, Module1.MAX_PATH, sAuto);
-        File.WriteAllText(Path.Combine(sAuto, "scan.txt"), "scanned");
+        // A file moves once it did not change for a whole tick.
+        File.WriteAllText(Path.Combine(sAuto, "scan.txt"), "scan");
+        TestEnv.Call(frm, "tmrUpdate_Tick", null, EventArgs.Empty);
+        File.AppendAllText(Path.Combine(sAuto, "scan.txt"), "ned");
+        TestEnv.Call(frm, "tmrUpdate_Tick", null, EventArgs.Empty);
+        Assert.Single(Directory.GetFiles(sAuto));
         TestEnv.Call(frm, "tmrUpdate_Tick", null, EventArgs.Empty);
         Assert.Empty(Directory.GetFiles(sAuto));
         Assert.Contains("scan.txt", TestEnv.Rows(frm));
@@ -178,21 +183,21 @@ public unsafe class BoxTests
     }
 
     [Fact]
-    public void CloseAndResetRestoresTheDefaultsLocksAndCloses()
+    public void CloseAndResetSavesTheDefaultsAndClosesWithoutAPrompt()
     {
         string sBox, sDefault = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CryptBox");
         bool bHadDefault = Directory.Exists(sDefault);
         TfrmCryptBox frm = OpenFilledBox(out sBox);
         Module1.SetString(frm.m_pCryptBox->abyAutoCryptFolder, Module1.MAX_PATH, TestEnv.NewDir());
         TestEnv.Show(frm);
-        TestEnv.Answer(TestEnv.Press(DialogResult.Cancel));
+        System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
+        TestEnv.Answer(f => { seen.Add(f.Text); f.DialogResult = DialogResult.Cancel; });
         TestEnv.Call(frm, "contextMenuStripTray_ItemClicked", null, new ToolStripItemClickedEventArgs(TestEnv.Get<ToolStripItem>(frm, "toolStripMenuItemCloseAndReset")));
-        Assert.Equal(sDefault, Module1.GetString(frm.m_pCryptBox->abyBoxFolder));
-        Assert.Equal("", Module1.GetString(frm.m_pCryptBox->abyAutoCryptFolder));
-        Assert.False(frm.m_SessionKeyValid);
         Assert.True(TestEnv.Pump(() => frm.IsDisposed));
-        Assert.Contains("BoxFolder=" + sDefault, File.ReadAllLines(Path.Combine(Module1.GetSettingsFolder(), "CryptBox.ini")));
-        if (!bHadDefault)
-            Directory.Delete(sDefault, true);
+        Assert.Empty(seen);
+        Assert.Equal(bHadDefault, Directory.Exists(sDefault));
+        string[] asSettings = File.ReadAllLines(Path.Combine(Module1.GetSettingsFolder(), "CryptBox.ini"));
+        Assert.Contains("BoxFolder=" + sDefault, asSettings);
+        Assert.Contains("AutoCryptFolder=", asSettings);
     }
 }

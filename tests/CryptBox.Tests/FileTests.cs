@@ -25,8 +25,17 @@ public unsafe class FileTests
         string sBox = TestEnv.NewDir("Docs");
         TfrmCryptBox frm = TestEnv.Open(sBox);
         string[] asFiles = Plain("a.txt", "b.txt", "c.txt");
-        frm.DoCryptFiles(Path.GetDirectoryName(asFiles[0]), asFiles, sBox, false);
-        Assert.Equal(new[] { "Docs", "a.txt", "b.txt", "c.txt" }, TestEnv.Rows(frm));
+        // Typed into Mono's dialog from two folders, each file lands in the current folder under its own name.
+        string sSub = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(asFiles[0]), "src")).FullName;
+        File.WriteAllText(Path.Combine(sSub, "d.txt"), "d");
+        string sNames = string.Join(" ", new[] { Path.Combine(sSub, "d.txt") }.Concat(asFiles).Select(s => "\"" + s + "\""));
+        TestEnv.Answer(f =>
+        {
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = sNames;
+            f.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+        });
+        TestEnv.Call(frm, "toolStripMenuItemAddFiles_Click", null, EventArgs.Empty);
+        Assert.Equal(new[] { "Docs", "a.txt", "b.txt", "c.txt", "d.txt" }, TestEnv.Rows(frm));
         Assert.True(asFiles.All(File.Exists));
         Assert.Equal("text of b.txt", File.ReadAllText(Module1.DoDecryptToTemp(frm.m_pLSCryptAPI, Path.Combine(sBox, "b.txt"))));
         // The cancel button, pressed while the first file goes in, stops before the second.
@@ -144,6 +153,16 @@ public unsafe class FileTests
         Assert.True(Directory.Exists(Path.Combine(sBox, "Docs", "Pics", "Sub")));
         Assert.False(Directory.Exists(Path.Combine(sBox, "Pics")));
         Assert.False(Module1.bca(frm.m_pZenritorTools));
+        // A cut folder pasted into its own folder, or into itself, stays where it is.
+        Select(frm, "Pics");
+        TestEnv.Call(frm, "toolStripButtonCut_Click", null, EventArgs.Empty);
+        TestEnv.Call(frm, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+        Select(frm, "Pics");
+        TestEnv.Call(frm, "toolStripButtonCut_Click", null, EventArgs.Empty);
+        TestEnv.Call(frm, "lvCryptBox_DoubleClick", null, EventArgs.Empty);
+        TestEnv.Call(frm, "toolStripButtonPaste_Click", null, EventArgs.Empty);
+        Assert.Equal(new[] { "Sub" }, Directory.GetDirectories(Path.Combine(sBox, "Docs", "Pics")).Select(Path.GetFileName));
+        Assert.Equal(new[] { "Pics" }, Directory.GetDirectories(Path.Combine(sBox, "Docs")).Select(Path.GetFileName));
         TestEnv.Call(frm, "tmrPaste_Tick", null, EventArgs.Empty);
         Assert.False(TestEnv.Get<ToolStripButton>(frm, "toolStripButtonPasteLV").Enabled);
         frm.Dispose();

@@ -66,15 +66,20 @@ public unsafe class HostTests
     public void ServiceItemsFollowTheRunningStateForTheAdministrator()
     {
         TfrmCryptBox frm = TestEnv.Open(TestEnv.NewDir());
+        ToolStripItem start = TestEnv.Get<ToolStripItem>(frm, "toolStripButtonServiceStart"), stop = TestEnv.Get<ToolStripItem>(frm, "toolStripButtonServiceStop");
+        Assert.False(start.Available || stop.Available);
         frm.m_pCryptBox->bAdminCall = true;
         TestEnv.Show(frm);
-        ToolStripItem start = TestEnv.Get<ToolStripItem>(frm, "toolStripButtonServiceStart"), stop = TestEnv.Get<ToolStripItem>(frm, "toolStripButtonServiceStop");
-        bool bRunning = Module1.bdj(frm.m_pLSOwner);
+        // Each item does what it says, however often it is clicked.
+        TestEnv.Call(frm, "toolStripButtonService_Click", start, EventArgs.Empty);
+        TestEnv.Call(frm, "toolStripButtonService_Click", start, EventArgs.Empty);
+        Assert.True(Module1.bdj(frm.m_pLSOwner));
         TestEnv.Call(frm, "tmrStatus_Tick", null, EventArgs.Empty);
-        Assert.Equal(bRunning, stop.Available);
-        Assert.Equal(!bRunning, start.Available);
-        TestEnv.Call(frm, "toolStripButtonService_Click", null, EventArgs.Empty);
-        Assert.True(TestEnv.Pump(() => (stop.Available != bRunning) && (start.Available == bRunning)));
+        Assert.True(stop.Available && !start.Available);
+        TestEnv.Call(frm, "toolStripButtonService_Click", stop, EventArgs.Empty);
+        Assert.False(Module1.bdj(frm.m_pLSOwner));
+        TestEnv.Call(frm, "tmrStatus_Tick", null, EventArgs.Empty);
+        Assert.True(start.Available && !stop.Available);
         Assert.True(TestEnv.Get<ToolStripItem>(frm, "tbbtnRunAsUser").Available && !TestEnv.Get<ToolStripItem>(frm, "tbbtnRunAsAdmin").Available);
         frm.Close();
     }
@@ -115,8 +120,11 @@ public unsafe class HostTests
     [Fact]
     public void ASecondStartShowsTheWindowAndACloseRequestClosesIt()
     {
-        File.Delete(Setting("CryptBox.pid"));
+        // A number left by a crash that now belongs to another program does not count.
+        System.Diagnostics.Process sleep = System.Diagnostics.Process.Start("sleep", "60");
+        File.WriteAllText(Setting("CryptBox.pid"), sleep.Id.ToString());
         Assert.False(Module1.LSIsOtherInstance());
+        sleep.Kill();
         TfrmCryptBox frm = TestEnv.Open(TestEnv.NewDir());
         TestEnv.Show(frm);
         TestEnv.Call(frm, "btnMinimize_Click", null, EventArgs.Empty);

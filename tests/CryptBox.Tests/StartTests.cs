@@ -56,7 +56,13 @@ public unsafe class StartTests
         TestEnv.Call(frm, "toolStripMenuItemOpen_Click", null, EventArgs.Empty);
         Assert.True(frm.Visible);
         Assert.Equal(FormWindowState.Normal, frm.WindowState);
-        frm.Close();
+        // Closed while maximized, the normal rectangle stays the saved one.
+        TestEnv.Call(frm, "btnMaximize_Click", null, EventArgs.Empty);
+        TestEnv.Call(frm, "btnClose_Click", null, EventArgs.Empty);
+        Assert.True(TestEnv.Pump(() => frm.IsDisposed));
+        TfrmCryptBox frmNext = new TfrmCryptBox();
+        Assert.Equal(new Rectangle(new Point(130, 115), rc.Size), frmNext.Bounds);
+        frmNext.Dispose();
     }
 
     [Fact]

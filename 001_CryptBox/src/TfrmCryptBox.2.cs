@@ -340,8 +340,8 @@ namespace CryptBox
             tmrUpdate.Stop();
             string sFolder = Module1.GetString(m_pCryptBox->abyAutoCryptFolder);
             string[] asFiles = (m_SessionKeyValid && Directory.Exists(sFolder)) ? Directory.GetFiles(sFolder) : new string[0];
-            Dictionary<string, string> files = asFiles.ToDictionary(s => s, s => new FileInfo(s).Length + "/" + File.GetLastWriteTimeUtc(s).Ticks);
-            asFiles = asFiles.Where(s => m_AutoCryptFiles.ContainsKey(s) && (m_AutoCryptFiles[s] == files[s])).ToArray();
+            Dictionary<string, string> files = asFiles.ToDictionary(s => s, s => { FileInfo fi = new FileInfo(s); return fi.Length + "/" + fi.LastWriteTimeUtc.Ticks; });
+            asFiles = asFiles.Where(s => m_AutoCryptFiles.TryGetValue(s, out string sSeen) && (sSeen == files[s])).ToArray();
             m_AutoCryptFiles = files;
             if (asFiles.Length > 0)
             {

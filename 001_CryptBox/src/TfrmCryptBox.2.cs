@@ -817,7 +817,7 @@ namespace CryptBox
         private void CryptBoxTray_MouseClick(object sender, MouseEventArgs e)
         {
             // [P0024]-AAMZVV01A
-            if ((!m_bLeftPressed) && ((e == null) || (e.Button != MouseButtons.Left)))
+            if ((!m_bLeftPressed) && (e != null) && (e.Button != MouseButtons.Left))
             {
                 if (WindowState == FormWindowState.Minimized)
                 {

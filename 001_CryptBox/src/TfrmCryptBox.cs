@@ -101,7 +101,7 @@ namespace CryptBox
 
         unsafe public PAPMExplorerItem* GetExplorerItem(TLSList* pList, int Index)
         {
-            if ((pList != null) && ((uint)Index <= Module1.azg(pList)))
+            if ((pList != null) && ((uint)Index < Module1.azg(pList)))
                 return (PAPMExplorerItem*)Module1.azf(pList, (uint)Index);
             return null;
         }

@@ -161,29 +161,22 @@ namespace CryptBox
         unsafe public TfrmDlgProgress* m_pFrmDlgProgress = null;
         public bool m_bGlobalAbort = false;
         public bool m_bOrderMode = false;
-        // [P0021]-AAEMZX02B
         public bool m_bEnable = false;
 
-        // [P0023]-AAFFTF01A
         public bool m_bMinimized = false;
 
-        // [P0024]-AAMPHC01A
         public bool m_bTrayModeActive = false;
-        // [P0024]-AAMPOF01A
         public bool m_bDefTrayModeActive = false;
 
         public bool m_bLeftPressed = false;
         public int m_MouseX = 0;
         public int m_MouseY = 0;
 
-        // [P0024]-AAMZXP01B
         public bool m_bLocPointValid = false;
         public Point m_LocPoint;
 
-        // [P0024]-AANBBD01A
         public FormBorderStyle m_FormBorderStyle;
 
-        // [P0024]-AANBRS01A
         public System.ValueType m_iCurColumn;
 
         public bool m_bMaximized = false;
@@ -195,12 +188,7 @@ namespace CryptBox
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TfrmCryptBox));
-            // [P0021]-AAEMUK01H
             this.tmrStartUp = new System.Windows.Forms.Timer(this.components);
-            // [P0021]-AAFHZV03B
-            // [P0021]-AADOAM01A
-            // [P0021]-AAEFRV01H
-            // [P0021]-AAEFRW01A
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.pnlButton = new System.Windows.Forms.Panel();
             this.pnlMain = new System.Windows.Forms.Panel();

@@ -13,7 +13,6 @@ namespace CryptBox
 {
     public partial class TfrmCryptBox : Form
     {
-        // [P0023]-AAGDUH01A
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             // When OnMsgApp reports the message as handled, the default window procedure never
@@ -65,7 +64,6 @@ namespace CryptBox
         private void btnUpdate_Click(object sender, System.EventArgs e)
         {
             OnUpdate();
-            // [P0024]-AAMEPB01A
             DoSetEnable(m_SessionKeyValid, true);
         }
 
@@ -91,7 +89,6 @@ namespace CryptBox
 
         private void lvCryptBox_MouseDown(object sender, MouseEventArgs e)
         {
-            // [P0023]-AAGGVS01A
             this.m_xDown = e.X;
             this.m_yDown = e.Y;
             this.m_bMouseDown = true;
@@ -99,7 +96,6 @@ namespace CryptBox
 
         private void lvCryptBox_MouseUp(object sender, MouseEventArgs e)
         {
-            // [P0023]-AAGGRG01A
             this.m_xDown = e.X;
             this.m_yDown = e.Y;
             this.m_bMouseDown = false;
@@ -107,61 +103,46 @@ namespace CryptBox
 
         private void lvCryptBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            // [P0024]-AAMERN01A
             if ((e.Control) && (e.KeyCode == Keys.A))
             {
-                // [P0024]-AAMFHW01A
                 e.Handled = true;
-                // [P0024]-AAMEQU01A
                 DoSelectAllLVItems();
             }
-            // [P0024]-AAMERO01A
             if (e.KeyValue == 13)
             {
-                // [P0024]-AAMFHX01D
                 lvCryptBox_DoubleClick(sender, e);
                 e.Handled = true;
             }
-            // [P0024]-AAMERP01A
             else if (e.KeyValue == 27)
             {
-                // [P0024]-AAMFJV01A
                 btnCancelProgress_Click(sender, null);
                 e.Handled = true;
             }
-            // [P0024]-AAMERQ01A
             else if (e.KeyValue == 46) // DELETE
             {
-                // [P0024]-AAMFHX01A
                 if (toolStripButtonRemoveLV.Enabled)
                 {
-                    // [P0024]-AAMFOK01A
                     toolStripButtonRemove_Click(sender, e);
                 }
                 e.Handled = true;
             }
-            // [P0024]-AAMFQU01A
             else if (e.KeyValue == 116) // F5 - UPDATE
             {
-                // [P0024]-AAMFQV01A
                 DoLSUpdate(false);
                 e.Handled = true;
             }
         }
         private void tvCryptBox_AfterCollapse(object sender, TreeViewEventArgs e)
         {
-            // [P0023]-AAGGFE01A
             this.m_bExpanding = false;
         }
 
         unsafe private void tvCryptBox_DoubleClick(object sender, System.EventArgs e)
         {
-            // [P0023]-AAHAMV01A
             if (tvCryptBox != null)
             {
                 if ((tvCryptBox.SelectedNode != null) && (tvCryptBox.SelectedNode != null))
                 {
-                    // [P0023]-AAGGUN01A
                     TCryptBoxItem pBI = (TCryptBoxItem)tvCryptBox.SelectedNode.Tag;
                     if (pBI != null)
                     {
@@ -169,7 +150,6 @@ namespace CryptBox
                         // item's path.
                         if (pBI.bValid && (pBI.pCrypttem != null))
                         {
-                            // [P0023]-AAHAMZ01A
                             SetFullPath(tvCryptBox, m_pTVFIDList, m_FIShellFolder, m_FIDesktopFolder, m_FPIDL, pBI.pCrypttem->abyCryptFile, false);
                         }
                     }
@@ -220,7 +200,6 @@ namespace CryptBox
 
         private void lblCryptBoxInfo_DoubleClick(object sender, System.EventArgs e)
         {
-            // [P0024]-AAMGKZ01A
             DoChangeCryptBoxFolder();
         }
         unsafe private void lvCryptBox_DoubleClick(object sender, System.EventArgs e)
@@ -273,11 +252,9 @@ namespace CryptBox
 
         private void toolStripButtonRename_Click(object sender, System.EventArgs e)
         {
-            // [P0023]-AAGDXC01B
             System.Windows.Forms.ListViewItem lvi = GetFirstSelcted(lvCryptBox);
             if (lvi != null)
             {
-                // [P0023]-AAGDXD01A
                 lvi.BeginEdit();
             }
         }
@@ -302,8 +279,6 @@ namespace CryptBox
 
         unsafe private void toolStripButtonChgPass_Click(object sender, EventArgs e)
         {
-            // [P0024]-AAMEPH01A
-            // [P0024]-AAMEPJ01A
             Module1.bcf(m_pLSOwner, 4u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
         }
 
@@ -360,10 +335,8 @@ namespace CryptBox
             DoCreateFile();
         }
 
-        // [P0024]-AAMHPZ01A
         unsafe private void lvCryptBox_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            // [P0024]-AAMHRM01A
             bool bOneIsSel = false;
             // The state follows the whole selection, not only the item that just changed: a
             // Ctrl+click that deselects one item leaves the others selected.
@@ -397,70 +370,49 @@ namespace CryptBox
             // The menu is closed before the action runs, so dialogs opened by the action do not
             // appear behind it.
             contextMenuStripCryptBox.Close();
-            // [P0024]-AAMFSH01A
             Module1.bax(100);
-            // [P0024]-AAMFSJ01A
             if (e != null)
             {
-                // [P0024]-AAMFSK01A
-                // [P0024]-AAMERR01A
                 if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemCopy.Text))
                 {
-                    // [P002 ]-AAMFSK01C
                     toolStripButtonCopy_Click(sender, e);
                 }
-                // [P0024]-AAMERS01A
                 else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemCut.Text))
                 {
-                    // [P002 ]-AAMFSK01E
                     toolStripButtonCut_Click(sender, e);
                 }
-                // [P0024]-AAMERT01A
                 else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemPaste.Text))
                 {
-                    // [P002 ]-AAMFSK01F
                     toolStripButtonPaste_Click(sender, e);
                 }
 
-                // [P0023]-AAGDYF01A
                 if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemDel.Text))
                 {
-                    // [P0024]-AAMFHX01F
                     toolStripButtonRemove_Click(sender, e);
                 }
-                // [P0024]-AAMERU01A
                 if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemDoOpen.Text))
                 {
-                    // [P0024]-AAMFHX01E
                     lvCryptBox_DoubleClick(sender, e);
                 }
-                // [P0024]-AAMERV01A
                 else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemRename.Text))
                 {
-                    // [P0024]-AAMFSK01H
                     toolStripButtonRename_Click(sender, e);
                 }
-                // [P0024]-AAMERW01A
                 else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemNewFolder.Text))
                 {
-                    // [P0024]-AAMFSK01I
                     toolStripButtonNewFolder_Click(sender, e);
                 }
-                // [P0021]-AAMERX01A
                 else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemNewFile.Text))
                 {
-                    // [P0021]-AAMFSK01J
                     toolStripButtonNewFileLV_Click(sender, e);
                 }
                 else if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemSelectAll.Text))
                 {
-                    // [P0024]-AAMGAJ01A
                     DoSelectAllLVItems();
                 }
             }
         }
 
-        // [P0023]-AAGDZU01B
         private void contextMenuStripCryptBox_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Menu states mirror the list toolbar, so both entry points enable the same actions.
@@ -469,7 +421,6 @@ namespace CryptBox
             toolStripMenuItemDel.Enabled = this.toolStripButtonRemoveLV.Enabled;
             // Open is enabled together with Remove, meaning whenever an item is selected.
             toolStripMenuItemDoOpen.Enabled = this.toolStripButtonRemoveLV.Enabled;
-            // [P0024]-AAMGQS01A
             toolStripMenuItemSelectAll.Enabled = (((lvCryptBox.Items != null) && (lvCryptBox.Items.Count > 0)));
             toolStripMenuItemRename.Enabled = this.toolStripButtonRenameLV.Enabled;
             toolStripMenuItemCopy.Enabled = this.toolStripButtonCopyLV.Enabled;
@@ -477,13 +428,11 @@ namespace CryptBox
             toolStripMenuItemPaste.Enabled = this.toolStripButtonPasteLV.Enabled;
         }
 
-        // [P0023]-AAGEQT01A
         private void pictureBoxCurFolder_MouseHover(object sender, System.EventArgs e)
         {
             this.Cursor = System.Windows.Forms.Cursors.Hand;
         }
 
-        // [P0023]-AAGEQU01A
         private void pictureBoxCurFolder_MouseLeave(object sender, System.EventArgs e)
         {
             this.Cursor = System.Windows.Forms.Cursors.Default;
@@ -505,14 +454,12 @@ namespace CryptBox
 
         private void tmrClose_Tick(object sender, EventArgs e)
         {
-            // [P0023]-AAGGON01B
             tmrClose.Stop();
             // The timer is stopped first so a slow Close cannot be triggered a second time by the
             // next tick.
             Close();
         }
 
-        // [P0023]-AAGHSH01A
         private void contextMenuStripTray_Opening(object sender, CancelEventArgs e)
         {
             toolStripMenuItemCloseAndReset.Enabled = true;
@@ -539,13 +486,11 @@ namespace CryptBox
 
         unsafe private void btnChkUpdate_Click(object sender, EventArgs e)
         {
-            // [P0023]-AAGOED01A
             Module1.awm(m_pCryptBox, true);
          }
 
         unsafe private void tbbtnSupport_Click(object sender, EventArgs e)
         {
-            // [P0023]-AAGOFB01A
             Module1.bcw(m_pLSOwner, Module1.XLS_MAIL_Support(m_pLSOwner, 0), false);
         }
 
@@ -586,7 +531,6 @@ namespace CryptBox
 
         private void toolStripButtonClose2_Click(object sender, System.EventArgs e)
         {
-            // [P0024]-AAMGKZ02A
             btnCancelProgress_Click(sender, e);
             // Cancels any running work, minimizes, then runs the same close path as the toolbar
             // button.
@@ -599,7 +543,6 @@ namespace CryptBox
 
         unsafe private void tmrPaste_Tick(object sender, EventArgs e)
         {
-            // [P0024]-AAMGKP01B
             tmrPaste.Enabled =false;
             toolStripButtonPasteLV.Enabled = Module1.bca(m_pZenritorTools);
             tmrPaste.Enabled = true;
@@ -607,9 +550,7 @@ namespace CryptBox
 
         private void toolStripButtonUnLockAllTV_Click(object sender, EventArgs e)
         {
-            // [P0024]-AAMNCU01A
             toolStripButtonUnLockAllTV.Enabled = false;
-            // [P0024]-AAMNCV01A
             DoLSUpdate(false);
         }
 
@@ -625,7 +566,6 @@ namespace CryptBox
             Module1.bax(100);
         }
 
-        // [P0024]-AAMPIG01A
         private void tmrOnNotify_Tick(object sender, EventArgs e)
         {
             // Same re-arm pattern: the flag is cleared before DoShowNormal, so one request shows
@@ -639,21 +579,17 @@ namespace CryptBox
             tmrOnNotify.Enabled = true;
         }
 
-        // [P0024]-AAMWJW01A
         unsafe private void tmrStatus_Tick(object sender, System.EventArgs e)
         {
             // Stopped while checking and restarted at the end, giving a 2000 ms gap between
             // checks. The check is skipped while the window is hidden or minimized.
             tmrStatus.Stop();
-            // [P0024]-AAMWJX01A
             if (this.Visible)
             {
-                // [P0024]-AAMWJY01A
                 if ((WindowState == FormWindowState.Normal) || (WindowState == FormWindowState.Maximized))
                 {
                     if (Module1.bdj(m_pLSOwner))
                     {
-                        // [P0024]-AAMWKR01A
                         toolStripButtonServiceStart.Visible = false;
                         // Start and Stop are never both shown. The visible one additionally needs
                         // an admin call.
@@ -661,7 +597,6 @@ namespace CryptBox
                     }
                     else
                     {
-                        // [P0024]-AAMWKQ01A
                         toolStripButtonServiceStart.Visible = ((m_pCryptBox->bAdminCall && (Module1.bdi(m_pLSOwner))));
                         toolStripButtonServiceStop.Visible = false;
                     }
@@ -672,7 +607,6 @@ namespace CryptBox
 
         unsafe private void btnCancelProgress_Click(object sender, EventArgs e)
         {
-            // [P0024]-AAMWPX01A
             if (btnCancelProgress.Enabled)
             { 
                 // Disabled first so repeated clicks do nothing. DoEvents lets pending messages run
@@ -688,19 +622,14 @@ namespace CryptBox
             }
         }
 
-        // [P0024]-AAMXIZ01A
         private void lvCryptBox_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
         {
-            // [P0024]-AAMXIZ01B
             if ((e != null) && (m_bEnable) && (Visible))
             {
-                // [P0024]-AAMYBP01A
                 System.Windows.Forms.ListView lv = lvCryptBox;
                 // Sorting is skipped for lists of one item or fewer.
                 if ((lv != null) && (lv.Items != null) && (lvCryptBox.Items.Count > 1))
                 {
-                    // [P0024]-AAMYBQ01A
-                    // [P0024]-AAMYBR01A
                     uint dwEnumArt = 1;
                     int iCurColumn = e.Column;
                     m_iCurColumn = iCurColumn;
@@ -714,15 +643,12 @@ namespace CryptBox
                     switch (iCurColumn)
                     {
                         case 1:
-                            // [P0024]-AAMYBS01A
                             dwEnumArt = 3;
                             break;
                         case 3:
-                            // [P0024]-AAMYBT01A
                             dwEnumArt = 2;
                             break;
                         default:
-                            // [P0024]-AAMYBU01A
                             break;
                     }
                     lvCryptBox.ListViewItemSorter = new ListViewItemComparer(e.Column,
@@ -739,18 +665,14 @@ namespace CryptBox
 
         private void toolStrip_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            // [P0024]-AAMZXO01A
             btnMaximize_Click(this, e);
         }
 
         private void toolStrip_MouseDown(object sender, MouseEventArgs e)
         {
-            // [P0024]-AAMZXP01A
             if ((e != null) && (e.Button == MouseButtons.Left))
             {
-                // [P0024]-AAMZXQ01A
                 Point loc = e.Location;
-                // [P0024]-AAMZXR01A
                 m_LocPoint = loc;
                 m_bLocPointValid = true;
             }
@@ -760,13 +682,10 @@ namespace CryptBox
         {
             if (m_bLocPointValid)
             {
-                // [P0024]-AAMZYY01A
                 if ((e != null) && (e.Button == MouseButtons.Left))
                 {
-                    // [P0024]-AAMZZZ01A
                     int DeltaPosX = Left - m_LocPoint.X;
                     Left = e.Location.X + DeltaPosX;
-                    // [P0024]-AAMZZZ01D
                     int DeltaPosY = Top - m_LocPoint.Y;
                     Top = e.Location.Y + DeltaPosY;
                 }
@@ -793,14 +712,11 @@ namespace CryptBox
 
         private void lblTitle_DoubleClick(object sender, EventArgs e)
         {
-            // [P0024]-AAMZXO01B
             btnMaximize_Click(this, e);
        }
 
         private void btnMinimize_Click(object sender, EventArgs e)
         {
-            // [P0024]-AAMYCQ01A
-            // [P0024]-AAMZUS01A
             // Hidden first: Mono reports no VisibleChanged for hiding a window already minimized,
             // and the balloon tip waits for it.
             Hide();
@@ -809,14 +725,12 @@ namespace CryptBox
 
         unsafe private void btnClose_Click(object sender, EventArgs e)
         {
-            // [1PP0024]-AAMPLK01C
             Module1.awg(m_pCryptBox, m_bTrayModeActive);
             toolStripButtonClose2_Click(sender, e);
         }
 
         private void CryptBoxTray_MouseClick(object sender, MouseEventArgs e)
         {
-            // [P0024]-AAMZVV01A
             if ((!m_bLeftPressed) && (e != null) && (e.Button != MouseButtons.Left))
             {
                 if (WindowState == FormWindowState.Minimized)
@@ -826,7 +740,6 @@ namespace CryptBox
             }
             else
             {
-                // [P0024]-AAMZVW01A
                 if (WindowState == FormWindowState.Minimized)
                 {
                     // Show must come before restoring the state, because minimizing also hid the
@@ -836,7 +749,6 @@ namespace CryptBox
                 }
                 else
                 {
-                    // [P0024]-AAMZWP01A
                     // The window is hidden as it is minimized, so it leaves the taskbar and stays
                     // reachable through the tray icon.
                     Hide();
@@ -852,7 +764,6 @@ namespace CryptBox
 
         private void TfrmCryptBox_Deactivate(object sender, System.EventArgs e)
         {
-            // [P0024]-AAMZXR02A
             m_bLocPointValid = false;
         }
 
@@ -866,31 +777,24 @@ namespace CryptBox
 
         private void TfrmCryptBox_SizeChanged(object sender, System.EventArgs e)
         {
-            // [P0024]-AANAIN01E
             toolStrip.Visible = true;
-            // [P0024]-AANAIN01F
             btnMinimize.Text= "0";
-            // [P0024]-AANAIN01G
             btnMaximize.Text = "1";
-            // [P0024]-AANAIN01H
             btnClose.Text = "r";
         }
 
         private void toolStripMenuItemAddFiles_Click(object sender, System.EventArgs e)
         {
-            // [P0024]-AANDPZ01A
             DoAddFile(lvCryptBox);
         }
 
         private void toolStripMenuItemAddFolder_Click(object sender, System.EventArgs e)
         {
-            // [P0024]-AANDPZ01B
             DoAddFolder(lvCryptBox);
         }
 
         unsafe private void TfrmCryptBox_VisibleChanged(object sender, EventArgs e)
         {
-            // [P0024]-AANGOM01A
             if (m_bNotifyTrayOK)
             {
                 if (ShowInTaskbar == false)
@@ -898,10 +802,8 @@ namespace CryptBox
                     // The flag is cleared before the balloon, so the tip shows only once per time
                     // the flag is set. It stays up for 3000 ms.
                     m_bNotifyTrayOK = false;
-                    // [P0024]-AANGON01A
                     string sTitle = new string(Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner));
                     string sInfo = new string(Module1.XLS_TXT_BALLOONTIP_TEXT(m_pLSOwner));
-                    // [P0024]-AANGPN01B
                     CryptBoxTray.Visible = true;
                     CryptBoxTray.ShowBalloonTip(3000, sTitle, sInfo, System.Windows.Forms.ToolTipIcon.Info);
                 }
@@ -910,25 +812,21 @@ namespace CryptBox
 
         private void TfrmCryptBox_Load(object sender, System.EventArgs e)
         {
-            // [P0024]-AAMLJD01A
             this.SetStyle(ControlStyles.UserPaint
                         | ControlStyles.AllPaintingInWmPaint
                         | ControlStyles.DoubleBuffer, true);
 
-            // [P0024]-AAMMLQ01E
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
             this.SetStyle(ControlStyles.ResizeRedraw, true);
         }
 
         unsafe private void tmrCheckCloseEvent_Tick(object sender, EventArgs e)
         {
-            // [P0024]-AANHVY01A
             tmrCheckCloseEvent.Stop();
             // Polled every 1000 ms. Once bdf reports true, the normal close path runs and the
             // timer is not restarted.
             if (Module1.bdf(m_pLSOwner, false))
             {
-                // [P0024]-AANHVZ01A
                 btnClose_Click(null, null);
             }
             else

@@ -9,10 +9,8 @@ namespace CryptBox
 {
     public partial class TfrmCryptBox
     {
-        // [P0023]-AAGEER01C
         unsafe public string LSSetTextWithLen(sbyte* pStr, int iMaxLen)
         {
-            // [P0023]-AAGEIU01B
             string sTemp = null;
             // A null pointer or a zero limit returns null without reading or allocating anything.
             if ((pStr != null) && (iMaxLen != 0))
@@ -39,10 +37,8 @@ namespace CryptBox
                     // gets a zero written at byte 4, and the result is 4 characters.
                     if ((uint)(pEnd - pWork) > (uint)iMaxLen)
                     {
-                        // [P0023]-AAGEIZ01A
                         pWork[iMaxLen] = 0;
                     }
-                    // [P0023]-AAGEHW01F
                     sTemp = new string(pWork);
                     // The managed string already holds its own copy, so the native buffer can be
                     // released here.
@@ -53,10 +49,8 @@ namespace CryptBox
             return sTemp;
         }
 
-        // [P0023]-AAGEIU01C
         unsafe public string LSSetTextWithLen(string pStr, int iMaxLen)
         {
-            // [P0023]-AAGEJT01B
             string sTemp = null;
             if ((pStr != null) && (iMaxLen != 0))
             {
@@ -70,10 +64,8 @@ namespace CryptBox
                     // most iMaxLen bytes.
                     if ((uint)(pEnd - pWork) > (uint)iMaxLen)
                     {
-                        // [P0023]-AAGEIZ01B
                         pWork[iMaxLen] = 0;
                     }
-                    // [P0023]-AAGEOO01A
                     sTemp = new string(pWork);
                 }
                 // The buffer is freed whether or not the conversion returned a usable pointer.
@@ -83,7 +75,6 @@ namespace CryptBox
             return sTemp;
         }
 
-        // [P0023]-AAGFCD01B
         [return: MarshalAs(UnmanagedType.U1)]
         [HandleProcessCorruptedStateExceptions]
         public bool LSInitializeComponent()
@@ -160,8 +151,6 @@ namespace CryptBox
             return StripList;
         }
 
-        // [P0023]-AAGDXC01A
-        // [P0024]-AAMEQS01A
         public System.Windows.Forms.ListViewItem GetFirstSelcted(System.Windows.Forms.ListView pLV)
         {
             // Returns the first non-null item in SelectedItems order, or null when nothing is
@@ -180,11 +169,9 @@ namespace CryptBox
             return null;
         }
 
-        // [P0023]-AAGEOO01B
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool DoConvertTreeView2List(System.Windows.Forms.TreeView ptv, System.Windows.Forms.TreeNodeCollection pNodes, TLSList* pLSList, uint dwType, [MarshalAs(UnmanagedType.U1)] bool bOwnAlloc)
         {
-            // [P0023]-AAGFBM01B
             if ((ptv != null) || (pNodes != null))
             {
                 if (pLSList != null)
@@ -198,12 +185,10 @@ namespace CryptBox
             return false;
         }
 
-        // [P0023]-AAGEER01B
         public unsafe void CallRecursive(System.Windows.Forms.TreeView treeView, System.Windows.Forms.TreeNodeCollection pNodes, TLSList* pLSList, uint dwType, [MarshalAs(UnmanagedType.U1)] bool bOwnAlloc)
         {
             // When pNodes is null, treeView must not be null, because its Nodes are read directly.
             System.Windows.Forms.TreeNodeCollection SearchNodes = null;
-            // [P0023]-AAGFBO01A
             if (pNodes != null)
             {
                 SearchNodes = pNodes;
@@ -218,7 +203,6 @@ namespace CryptBox
             }
         }
 
-        // [P0023]-AAGFBM01C
         unsafe public System.Windows.Forms.TreeNode DoFindTreeViewNode(System.Windows.Forms.TreeView ptv, void* pItem, uint dwType)
         {
             System.Windows.Forms.TreeNode NodeResult = null;
@@ -230,7 +214,6 @@ namespace CryptBox
             return NodeResult;
         }
 
-        // [P0023]-AAGEOO01C
         public unsafe System.Windows.Forms.TreeNode SetFindRecursive(System.Windows.Forms.TreeNode treeNode, void* pItem, uint dwType)
         {
             if ((treeNode != null) && (pItem != null) && (dwType != 0))
@@ -239,16 +222,13 @@ namespace CryptBox
                 // never match, so they return null.
                 if (dwType == 1)
                 {
-                    // [P0023]-AAGGBM01A
                     TCryptBoxItem pBI = (TCryptBoxItem)treeNode.Tag;
                     if (pBI != null)
                     {
                         if (pBI.pCrypttem != null)
                         {
-                            // [P0023]-AAGGBN01A
                             if (Module1._stricmp((sbyte*)((byte*)pBI.pCrypttem + 777), (sbyte*)((byte*)pItem + 777)) == 0)
                             {
-                                // [P0023]-AAGGBO01A
                                 return treeNode;
                             }
                         }
@@ -270,14 +250,12 @@ namespace CryptBox
         }
 
 
-        // [P0023]-AAGGBP01A
         public unsafe System.Windows.Forms.TreeNode CallFindRecursive(System.Windows.Forms.TreeView ptv, void* pItem, uint dwType)
         {
             // Root nodes are searched in display order, each with its whole subtree, before moving
             // on to the next root.
             foreach (System.Windows.Forms.TreeNode treeNode in ptv.Nodes)
             {
-                // [P0023]-AAGGBQ01A
                 System.Windows.Forms.TreeNode NodeResult = SetFindRecursive(treeNode, pItem, dwType);
                 if (NodeResult != null)
                 {
@@ -287,7 +265,6 @@ namespace CryptBox
             return null;
         }
 
-        // [P0023]-AAGGLT01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnFacebook()
         {
@@ -296,7 +273,6 @@ namespace CryptBox
             return bRetVal;
          }
 
-        // [P0023]-AAGGLS01C
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnTwitter()
         {
@@ -305,7 +281,6 @@ namespace CryptBox
             return bRetVal;
         }
 
-        // [P0023]-AAGGLR01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnHomepage()
         {
@@ -318,7 +293,6 @@ namespace CryptBox
             }
             return bRetVal;
         }
-        // [P0023]-AAGGMD01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnReg()
         {
@@ -340,33 +314,27 @@ namespace CryptBox
             tbbtnHelp.Visible = true;
             tbbtnUpdate.Visible = true;
         }
-        // [P0023]-AAGGMI01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnAbout()
         {
             return Module1.bbi(m_pLSOwner, (sbyte*)null, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false);
         }
-        // [P0023]-AAGGMJ01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnHelp()
         {
             return Module1.bcw(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, null), true);
         }
 
-        // [P0023]-AAGGMK01B
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnUpdate()
         {
-            // [P0023]-AAGGMK01C
             Module1.avz(m_pCryptBox);
             return DoLSUpdate(false);
         }
 
-        // [P0023]-AAGGMO01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnCloseApp()
         {
-            // [P0023]-AAGGQU01A
             if ((WindowState == System.Windows.Forms.FormWindowState.Minimized))
             {
                 // Records whether the app was closed from the minimized state before the close is
@@ -384,62 +352,45 @@ namespace CryptBox
             return true;
         }
 
-        // [P0023]-AAGGPP01A
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnClosedApp()
         {
-            // [P0023]-AAGGOD01A
             this.btnClose.Enabled = false;
             // Both buttons stay disabled during teardown so neither can start another close or
             // minimize. They are enabled again at the end.
             this.btnMinimize.Enabled = this.btnClose.Enabled;
-            // [P0023]-AAGGVX01A
             this.progressBar.Maximum = 100;
             this.progressBar.Minimum = 0;
             this.progressBar.Step = 10;
             // The bar moves 30, then 60, then Maximum (100) as the shutdown stages finish.
             this.progressBar.Value = 30;
-            // [P0023]-AAGGOE01A
             Module1.avz(m_pCryptBox);
-            // [P0023]-AAGGOF01A
             this.m_bGlobalAbort = true;
-            // [P0023]-AAGGOG01A
             m_pCryptBox->bCloseApp = 1;
-            // [P0023]-AAGGOH01A
             if (this.m_pLSOwner != null)
                 this.m_pLSOwner->eYLib = 1;
-            // [P0023]-AAGGUM01A
             Module1.DoCloseLSNotifyThread(m_pLSOwner, &(m_pCryptBox->dwNotifyTrayThreadId));
 
-            // [P0023]-AAGGOI01A
             this.progressBar.Value = 60;
-            // [P0023]-AAGGOJ01A
             this.APMSaveWindowRect();
             // This is set only after the window rectangle has been saved.
             this.progressBar.Value = this.progressBar.Maximum;
-            // [P0023]-AAGGOK01A
             if (this.m_pLSOwner != null)
                 this.m_pLSOwner->bHandleValid = 0;
-            // [P0023]-AAGGOL01A
             if (this.m_pLSOwner != null)
                 this.m_pLSOwner->hParent = this.m_hWndOldAltGauge;
-            // [P0023]-AAGGOM01A
             if (this.m_pLSOwner != null)
                 this.m_pLSOwner->hAltGauge = m_hWndParent;
 
-            // [P0023]-AAGGON01A
             this.btnClose.Enabled = true;
             this.btnMinimize.Enabled = this.btnClose.Enabled;
             
             return true;
         }
 
-        // [P0024]-AAMEQT01A
-        // [P0024]-AAMEQU01A
         [return: MarshalAs(UnmanagedType.U1)]
         public bool DoSelectAllLVItems()
         {
-            // [P0024]-AAMHQS01A
             foreach (System.Windows.Forms.ListViewItem lvi in lvCryptBox.Items)
             {
                 // Each Selected assignment raises ItemSelectionChanged once, so the toolbar state

@@ -1,4 +1,4 @@
-// Creates a native record with Module1.ayv, wraps it in a record item and disposes it: the item
+// Creates a native record with Module1.LSAlloc, wraps it in a record item and disposes it: the item
 // frees its record once and forgets it.
 using System;
 
@@ -7,7 +7,7 @@ unsafe class RecordItem
     static void Main()
     {
         TSSOSafeItem item = new TSSOSafeItem();
-        item.pAPMLogonSAFE = (TAPMLogonSAFE*)Module1.ayv((uint)sizeof(TAPMLogonSAFE));
+        item.pAPMLogonSAFE = (TAPMLogonSAFE*)Module1.LSAlloc((uint)sizeof(TAPMLogonSAFE));
         item.bValid = true;
         Console.WriteLine("record of " + sizeof(TAPMLogonSAFE) + " bytes at 0x" + ((IntPtr)item.pAPMLogonSAFE).ToString("x"));
         item.Dispose();

@@ -46,7 +46,7 @@ public static unsafe partial class Module1
 
     // Opens the link, the homepage when it is null, with the system's handler.
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bcw(TLSOwner* pLSOwner, sbyte* pURL, [MarshalAs(UnmanagedType.U1)] bool bHome)
+    public static bool LSOpenURL(TLSOwner* pLSOwner, sbyte* pURL, [MarshalAs(UnmanagedType.U1)] bool bHome)
     {
         try
         {
@@ -60,7 +60,7 @@ public static unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bbi(TLSOwner* pLSOwner, sbyte* pReserved, sbyte* pTitle, [MarshalAs(UnmanagedType.U1)] bool bReserved)
+    public static bool LSAbout(TLSOwner* pLSOwner, sbyte* pReserved, sbyte* pTitle, [MarshalAs(UnmanagedType.U1)] bool bReserved)
     {
         MessageBox.Show(GetString(pTitle) + "\nVersion " + typeof(Module1).Assembly.GetName().Version, "About " + GetString(pTitle));
         return true;
@@ -83,7 +83,7 @@ public static unsafe partial class Module1
     }
 
     // Reads the newest version from the address in the settings and tells whether this one is current.
-    public static string awm(TCryptBox* pCryptBox, [MarshalAs(UnmanagedType.U1)] bool bShow)
+    public static string LSCheckUpdate(TCryptBox* pCryptBox, [MarshalAs(UnmanagedType.U1)] bool bShow)
     {
         Version verCur = typeof(Module1).Assembly.GetName().Version;
         string sMsg;
@@ -106,10 +106,10 @@ public static unsafe partial class Module1
 
     // The CryptBox service: installed, with a running state held here.
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bdi(TLSOwner* pLSOwner) { return true; }
+    public static bool LSIsServiceInstalled(TLSOwner* pLSOwner) { return true; }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bdj(TLSOwner* pLSOwner) { return g_bServiceRunning; }
+    public static bool LSIsServiceRunning(TLSOwner* pLSOwner) { return g_bServiceRunning; }
 
     public static void LSStartService(TLSOwner* pLSOwner, [MarshalAs(UnmanagedType.U1)] bool bStart)
     {
@@ -118,7 +118,7 @@ public static unsafe partial class Module1
 
     // The program can always start again with /admin.
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bdx(TLSOwner* pLSOwner) { return true; }
+    public static bool LSCanRunAsAdmin(TLSOwner* pLSOwner) { return true; }
 
     // True when another CryptBox runs: it is asked to show its window. After a crash the number
     // in the file may belong to another program; Mono names another Mono program after the
@@ -182,7 +182,7 @@ public static unsafe partial class Module1
 
     // Whether another program asked this one to close.
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bdf(TLSOwner* pLSOwner, [MarshalAs(UnmanagedType.U1)] bool bReserved)
+    public static bool LSIsCloseRequested(TLSOwner* pLSOwner, [MarshalAs(UnmanagedType.U1)] bool bReserved)
     {
         string sCloseFile = Path.Combine(GetSettingsFolder(), "CryptBox.close");
         if (!File.Exists(sCloseFile))

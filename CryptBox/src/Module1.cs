@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 
 // The native half of CryptBox: the records' memory, lists and strings, the settings, the box's
@@ -15,7 +14,7 @@ public static unsafe partial class Module1
     public const uint SYMM_AES = 1;
     public const string KEY_FILE = ".cryptbox.key";
 
-    public static void* ayv(uint cb)
+    public static void* LSAlloc(uint cb)
     {
         byte* p = (byte*)Marshal.AllocHGlobal((IntPtr)cb);
         for (uint i = 0; i < cb; i++)
@@ -23,7 +22,7 @@ public static unsafe partial class Module1
         return p;
     }
 
-    public static void azo(void* p)
+    public static void LSFree(void* p)
     {
         if (p != null)
             Marshal.FreeHGlobal((IntPtr)p);
@@ -31,16 +30,16 @@ public static unsafe partial class Module1
 
     public static void delete(void* p, ulong cb)
     {
-        azo(p);
+        LSFree(p);
     }
 
-    public static uint azg(TLSList* pList)
+    public static uint LSListCount(TLSList* pList)
     {
         return (pList != null) ? pList->dwCount : 0;
     }
 
     // Null past the end of the list.
-    public static void* azf(TLSList* pList, uint i)
+    public static void* LSListItem(TLSList* pList, uint i)
     {
         return ((pList != null) && (i < pList->dwCount)) ? pList->ppItems[i] : null;
     }
@@ -50,10 +49,10 @@ public static unsafe partial class Module1
         if (pList->dwCount == pList->dwCapacity)
         {
             pList->dwCapacity = (pList->dwCapacity * 2) + 16;
-            void** ppItems = (void**)ayv(pList->dwCapacity * (uint)sizeof(void*));
+            void** ppItems = (void**)LSAlloc(pList->dwCapacity * (uint)sizeof(void*));
             for (uint i = 0; i < pList->dwCount; i++)
                 ppItems[i] = pList->ppItems[i];
-            azo(pList->ppItems);
+            LSFree(pList->ppItems);
             pList->ppItems = ppItems;
         }
         pList->ppItems[pList->dwCount++] = pItem;
@@ -62,8 +61,8 @@ public static unsafe partial class Module1
     public static void LSListClear(TLSList* pList, bool bFreeItems)
     {
         for (uint i = 0; bFreeItems && (i < pList->dwCount); i++)
-            azo(pList->ppItems[i]);
-        azo(pList->ppItems);
+            LSFree(pList->ppItems[i]);
+        LSFree(pList->ppItems);
         pList->ppItems = null;
         pList->dwCount = pList->dwCapacity = 0;
     }
@@ -76,11 +75,6 @@ public static unsafe partial class Module1
             if ((ca != cb) || (ca == 0))
                 return ca - cb;
         }
-    }
-
-    public static void bax(uint dwMilliseconds)
-    {
-        Thread.Sleep((int)dwMilliseconds);
     }
 
     public static string GetString(void* p)
@@ -104,7 +98,7 @@ public static unsafe partial class Module1
     public static sbyte* LSAllocString(string s)
     {
         int cb = Encoding.UTF8.GetByteCount(s) + 1;
-        sbyte* p = (sbyte*)ayv((uint)cb);
+        sbyte* p = (sbyte*)LSAlloc((uint)cb);
         SetString(p, cb, s);
         return p;
     }
@@ -161,7 +155,7 @@ public static unsafe partial class Module1
             "TrayMode=" + (pCryptBox->bTrayMode ? "1" : "0") });
     }
 
-    public static void awg(TCryptBox* pCryptBox, bool bTrayMode)
+    public static void DoSaveSettings(TCryptBox* pCryptBox, bool bTrayMode)
     {
         pCryptBox->bTrayMode = bTrayMode;
         DoWriteSettings(pCryptBox);
@@ -299,7 +293,7 @@ public static unsafe partial class Module1
     }
 
     // Deletes every decrypted copy.
-    public static void avz(TCryptBox* pCryptBox)
+    public static void DoDeleteTempFolder(TCryptBox* pCryptBox)
     {
         if (Directory.Exists(GetTempFolder()))
             Directory.Delete(GetTempFolder(), true);
@@ -332,9 +326,9 @@ public static unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bca(TZenritorTools* pZenritorTools)
+    public static bool LSCanPaste(TZenritorTools* pZenritorTools)
     {
-        return (pZenritorTools != null) && (azg(pZenritorTools->pFileList) > 0);
+        return (pZenritorTools != null) && (LSListCount(pZenritorTools->pFileList) > 0);
     }
 
     // ---- Dialogs ----
@@ -378,20 +372,20 @@ public static unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static bool bcf(TLSOwner* pLSOwner, uint dwKind, sbyte* pCaption, [MarshalAs(UnmanagedType.U1)] bool bReserved, int iReserved1, int iReserved2)
+    public static bool LSPasswordDialog(TLSOwner* pLSOwner, uint dwKind, sbyte* pCaption, [MarshalAs(UnmanagedType.U1)] bool bReserved, int iReserved1, int iReserved2)
     {
         string sCaption = GetString(pCaption);
         string[] asEntries = LSInputDialog(sCaption, GetPasswordLabels(pLSOwner, dwKind), true);
         if (asEntries == null)
             return false;
-        string sError = bcf(pLSOwner, dwKind, asEntries);
+        string sError = DoApplyPassword(pLSOwner, dwKind, asEntries);
         if (sError != null)
             MessageBox.Show(sError, sCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         return sError == null;
     }
 
     // The entries as GetPasswordLabels asks them; null when done, else what went wrong.
-    public static string bcf(TLSOwner* pLSOwner, uint dwKind, string[] asEntries)
+    public static string DoApplyPassword(TLSOwner* pLSOwner, uint dwKind, string[] asEntries)
     {
         TLSCryptAPI* pLSCryptAPI = pLSOwner->pLSCryptAPI;
         int iLast = asEntries.Length - 1;

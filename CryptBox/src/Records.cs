@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-// The native records that the form points at. Module1.ayv allocates them zeroed; each holds only
+// The native records that the form points at. Module1.LSAlloc allocates them zeroed; each holds only
 // the fields that some code reads or writes.
 
 public unsafe struct TLSList

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using CryptBoxx64;
 
@@ -279,7 +280,7 @@ namespace CryptBox
 
         unsafe private void toolStripButtonChgPass_Click(object sender, EventArgs e)
         {
-            Module1.bcf(m_pLSOwner, 4u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
+            Module1.LSPasswordDialog(m_pLSOwner, 4u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
         }
 
         unsafe private void toolStripButtonLockAllTV_Click(object sender, EventArgs e)
@@ -288,7 +289,7 @@ namespace CryptBox
             m_pLSCryptAPI->bKeyValid = false;
             for (int i = 0; i < 32; i++)
                 m_pLSCryptAPI->abyMasterKey[i] = 0;
-            Module1.avz(m_pCryptBox);
+            Module1.DoDeleteTempFolder(m_pCryptBox);
             DoLSUpdate(true);
         }
 
@@ -298,7 +299,7 @@ namespace CryptBox
             if (sFolder != null)
             {
                 Module1.SetString(m_pCryptBox->abyAutoCryptFolder, Module1.MAX_PATH, sFolder);
-                Module1.awg(m_pCryptBox, m_bTrayModeActive);
+                Module1.DoSaveSettings(m_pCryptBox, m_bTrayModeActive);
             }
         }
 
@@ -352,7 +353,7 @@ namespace CryptBox
             toolStripButtonCutLV.Enabled = bOneIsSel;
             // Paste does not depend on the selection; it is re-read from m_pZenritorTools each
             // time.
-            toolStripButtonPasteLV.Enabled = Module1.bca(m_pZenritorTools);
+            toolStripButtonPasteLV.Enabled = Module1.LSCanPaste(m_pZenritorTools);
             toolStripButtonAdd.Enabled = bOneIsSel == false;
             // Each button's Visible copies its Enabled, so disabled buttons are hidden rather than
             // greyed.
@@ -370,7 +371,7 @@ namespace CryptBox
             // The menu is closed before the action runs, so dialogs opened by the action do not
             // appear behind it.
             contextMenuStripCryptBox.Close();
-            Module1.bax(100);
+            Thread.Sleep(100);
             if (e != null)
             {
                 if ((e.ClickedItem != null) && (e.ClickedItem.Text == toolStripMenuItemCopy.Text))
@@ -486,17 +487,17 @@ namespace CryptBox
 
         unsafe private void btnChkUpdate_Click(object sender, EventArgs e)
         {
-            Module1.awm(m_pCryptBox, true);
+            Module1.LSCheckUpdate(m_pCryptBox, true);
          }
 
         unsafe private void tbbtnSupport_Click(object sender, EventArgs e)
         {
-            Module1.bcw(m_pLSOwner, Module1.XLS_MAIL_Support(m_pLSOwner, 0), false);
+            Module1.LSOpenURL(m_pLSOwner, Module1.XLS_MAIL_Support(m_pLSOwner, 0), false);
         }
 
         unsafe private void tbbtnDSGVO_Click(object sender, EventArgs e)
         {
-            Module1.bcw(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, "privacy"), false);
+            Module1.LSOpenURL(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, "privacy"), false);
         }
 
         unsafe private void toolStripButtonService_Click(object sender, EventArgs e)
@@ -544,7 +545,7 @@ namespace CryptBox
         unsafe private void tmrPaste_Tick(object sender, EventArgs e)
         {
             tmrPaste.Enabled =false;
-            toolStripButtonPasteLV.Enabled = Module1.bca(m_pZenritorTools);
+            toolStripButtonPasteLV.Enabled = Module1.LSCanPaste(m_pZenritorTools);
             tmrPaste.Enabled = true;
         }
 
@@ -557,13 +558,13 @@ namespace CryptBox
         private void contextMenuStripCryptBox_MouseLeave(object sender, System.EventArgs e)
         {
             contextMenuStripCryptBox.Close();
-            Module1.bax(100);
+            Thread.Sleep(100);
         }
 
         private void contextMenuStripTray_MouseLeave(object sender, System.EventArgs e)
         {
             contextMenuStripTray.Close();
-            Module1.bax(100);
+            Thread.Sleep(100);
         }
 
         private void tmrOnNotify_Tick(object sender, EventArgs e)
@@ -588,16 +589,16 @@ namespace CryptBox
             {
                 if ((WindowState == FormWindowState.Normal) || (WindowState == FormWindowState.Maximized))
                 {
-                    if (Module1.bdj(m_pLSOwner))
+                    if (Module1.LSIsServiceRunning(m_pLSOwner))
                     {
                         toolStripButtonServiceStart.Visible = false;
                         // Start and Stop are never both shown. The visible one additionally needs
                         // an admin call.
-                        toolStripButtonServiceStop.Visible = ((m_pCryptBox->bAdminCall && (Module1.bdi(m_pLSOwner))));
+                        toolStripButtonServiceStop.Visible = ((m_pCryptBox->bAdminCall && (Module1.LSIsServiceInstalled(m_pLSOwner))));
                     }
                     else
                     {
-                        toolStripButtonServiceStart.Visible = ((m_pCryptBox->bAdminCall && (Module1.bdi(m_pLSOwner))));
+                        toolStripButtonServiceStart.Visible = ((m_pCryptBox->bAdminCall && (Module1.LSIsServiceInstalled(m_pLSOwner))));
                         toolStripButtonServiceStop.Visible = false;
                     }
                 }
@@ -618,7 +619,7 @@ namespace CryptBox
                     m_pLSOwner->fAbort = 1;
                 }
                 Application.DoEvents();
-                Module1.bax(1000);
+                Thread.Sleep(1000);
             }
         }
 
@@ -659,8 +660,8 @@ namespace CryptBox
 
         unsafe private void btnNews_Click(object sender, System.EventArgs e)
         {
-            Module1.bcw(m_pLSOwner, Module1.XLS_TXT_NEWSLETTERLINK(m_pLSOwner), false);
-            Module1.bax(100);
+            Module1.LSOpenURL(m_pLSOwner, Module1.XLS_TXT_NEWSLETTERLINK(m_pLSOwner), false);
+            Thread.Sleep(100);
         }
 
         private void toolStrip_MouseDoubleClick(object sender, MouseEventArgs e)
@@ -725,7 +726,7 @@ namespace CryptBox
 
         unsafe private void btnClose_Click(object sender, EventArgs e)
         {
-            Module1.awg(m_pCryptBox, m_bTrayModeActive);
+            Module1.DoSaveSettings(m_pCryptBox, m_bTrayModeActive);
             toolStripButtonClose2_Click(sender, e);
         }
 
@@ -823,9 +824,9 @@ namespace CryptBox
         unsafe private void tmrCheckCloseEvent_Tick(object sender, EventArgs e)
         {
             tmrCheckCloseEvent.Stop();
-            // Polled every 1000 ms. Once bdf reports true, the normal close path runs and the
-            // timer is not restarted.
-            if (Module1.bdf(m_pLSOwner, false))
+            // Polled every 1000 ms. Once LSIsCloseRequested reports true, the normal close path
+            // runs and the timer is not restarted.
+            if (Module1.LSIsCloseRequested(m_pLSOwner, false))
             {
                 btnClose_Click(null, null);
             }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 namespace CryptBox
 {
@@ -19,7 +20,7 @@ namespace CryptBox
                 // Counts the bytes before the terminator to size the copy. For "abc" the count is
                 // 3 and the buffer is 4 bytes, one extra for the terminating zero.
                 pTest = pStr; while (*pTest != '\0') pTest++;
-                sbyte* pWork = (sbyte*)Module1.ayv(1 + (uint)(pTest - pStr));
+                sbyte* pWork = (sbyte*)Module1.LSAlloc(1 + (uint)(pTest - pStr));
                 if (pWork != null)
                 {
                     // The loop copies the terminating zero as well and stops only after writing
@@ -42,7 +43,7 @@ namespace CryptBox
                     sTemp = new string(pWork);
                     // The managed string already holds its own copy, so the native buffer can be
                     // released here.
-                    Module1.azo(pWork);
+                    Module1.LSFree(pWork);
                 }
                 return sTemp;
             }
@@ -92,8 +93,8 @@ namespace CryptBox
 
         unsafe public PAPMExplorerItem* GetExplorerItem(TLSList* pList, int Index)
         {
-            if ((pList != null) && ((uint)Index < Module1.azg(pList)))
-                return (PAPMExplorerItem*)Module1.azf(pList, (uint)Index);
+            if ((pList != null) && ((uint)Index < Module1.LSListCount(pList)))
+                return (PAPMExplorerItem*)Module1.LSListItem(pList, (uint)Index);
             return null;
         }
 
@@ -101,8 +102,8 @@ namespace CryptBox
         {
             // The unsigned cast turns a negative Index into a large value, so the single
             // comparison rejects both negative and too-large indexes.
-            if ((pTVFIDList != null) && ((uint)Index < Module1.azg(pTVFIDList)))
-                return (PCrypttem*)Module1.azf(pTVFIDList, (uint)Index);
+            if ((pTVFIDList != null) && ((uint)Index < Module1.LSListCount(pTVFIDList)))
+                return (PCrypttem*)Module1.LSListItem(pTVFIDList, (uint)Index);
             return null;
         }
 
@@ -268,16 +269,16 @@ namespace CryptBox
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnFacebook()
         {
-            bool bRetVal = Module1.bcw(m_pLSOwner, Module1.XLS_TXT_FACEBOOKLINK(m_pLSOwner), false);
-            Module1.bax(100);
+            bool bRetVal = Module1.LSOpenURL(m_pLSOwner, Module1.XLS_TXT_FACEBOOKLINK(m_pLSOwner), false);
+            Thread.Sleep(100);
             return bRetVal;
          }
 
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnTwitter()
         {
-            bool bRetVal = Module1.bcw(m_pLSOwner, Module1.XLS_TXT_TWITTERLINK(m_pLSOwner), false);
-            Module1.bax(100);
+            bool bRetVal = Module1.LSOpenURL(m_pLSOwner, Module1.XLS_TXT_TWITTERLINK(m_pLSOwner), false);
+            Thread.Sleep(100);
             return bRetVal;
         }
 
@@ -289,7 +290,7 @@ namespace CryptBox
             // and nothing happens.
             if ((m_pLSUserConfig->dwFlags & 1) != 0)
             {
-                bRetVal = Module1.bcw(m_pLSOwner, (sbyte*)null, true);
+                bRetVal = Module1.LSOpenURL(m_pLSOwner, (sbyte*)null, true);
             }
             return bRetVal;
         }
@@ -305,8 +306,8 @@ namespace CryptBox
 
         unsafe public void DoSetToolbarVisible()
         {
-            tbbtnRunAsAdmin.Visible = (!m_pCryptBox->bAdminCall && Module1.bdx(m_pLSOwner));
-            tbbtnRunAsUser.Visible = (m_pCryptBox->bAdminCall && Module1.bdx(m_pLSOwner));
+            tbbtnRunAsAdmin.Visible = (!m_pCryptBox->bAdminCall && Module1.LSCanRunAsAdmin(m_pLSOwner));
+            tbbtnRunAsUser.Visible = (m_pCryptBox->bAdminCall && Module1.LSCanRunAsAdmin(m_pLSOwner));
             btnReg.Visible = (!Module1.XLS_IsRegOK(m_pLSOwner, m_pProductID, true));
             // The check-update button is hidden whenever there is no owner.
             tbbtnChkUpdate.Visible = ((m_pLSOwner != null ? ((m_pLSOwner->bOFFLINE == 0) && (m_pCryptBox->bNoUpdSyst == 0)) : false));
@@ -317,18 +318,18 @@ namespace CryptBox
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnAbout()
         {
-            return Module1.bbi(m_pLSOwner, (sbyte*)null, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false);
+            return Module1.LSAbout(m_pLSOwner, (sbyte*)null, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnHelp()
         {
-            return Module1.bcw(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, null), true);
+            return Module1.LSOpenURL(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, null), true);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnUpdate()
         {
-            Module1.avz(m_pCryptBox);
+            Module1.DoDeleteTempFolder(m_pCryptBox);
             return DoLSUpdate(false);
         }
 
@@ -364,7 +365,7 @@ namespace CryptBox
             this.progressBar.Step = 10;
             // The bar moves 30, then 60, then Maximum (100) as the shutdown stages finish.
             this.progressBar.Value = 30;
-            Module1.avz(m_pCryptBox);
+            Module1.DoDeleteTempFolder(m_pCryptBox);
             this.m_bGlobalAbort = true;
             m_pCryptBox->bCloseApp = 1;
             if (this.m_pLSOwner != null)
@@ -406,15 +407,15 @@ namespace CryptBox
         unsafe public TfrmCryptBox()
         {
             LSInitializeComponent();
-            m_pCryptBox = (TCryptBox*)Module1.ayv((uint)sizeof(TCryptBox));
-            m_pLSOwner = (TLSOwner*)Module1.ayv((uint)sizeof(TLSOwner));
-            m_pLSUserConfig = (TLSUserConfig*)Module1.ayv((uint)sizeof(TLSUserConfig));
-            m_pLSCryptAPI = (TLSCryptAPI*)Module1.ayv((uint)sizeof(TLSCryptAPI));
-            m_pZenritorTools = (TZenritorTools*)Module1.ayv((uint)sizeof(TZenritorTools));
-            m_pZenritorTools->pFileList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
-            m_pTVFIDList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
-            m_FIDFileList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
-            m_pCurPath = (sbyte*)Module1.ayv(Module1.MAX_PATH);
+            m_pCryptBox = (TCryptBox*)Module1.LSAlloc((uint)sizeof(TCryptBox));
+            m_pLSOwner = (TLSOwner*)Module1.LSAlloc((uint)sizeof(TLSOwner));
+            m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
+            m_pLSCryptAPI = (TLSCryptAPI*)Module1.LSAlloc((uint)sizeof(TLSCryptAPI));
+            m_pZenritorTools = (TZenritorTools*)Module1.LSAlloc((uint)sizeof(TZenritorTools));
+            m_pZenritorTools->pFileList = (TLSList*)Module1.LSAlloc((uint)sizeof(TLSList));
+            m_pTVFIDList = (TLSList*)Module1.LSAlloc((uint)sizeof(TLSList));
+            m_FIDFileList = (TLSList*)Module1.LSAlloc((uint)sizeof(TLSList));
+            m_pCurPath = (sbyte*)Module1.LSAlloc(Module1.MAX_PATH);
             m_pLSOwner->pLSCryptAPI = m_pLSCryptAPI;
             m_pLSCryptAPI->pCryptBox = m_pCryptBox;
             m_dwSymmMethode = Module1.SYMM_AES;
@@ -441,15 +442,15 @@ namespace CryptBox
             Module1.LSListClear(m_pTVFIDList, false);
             Module1.LSListClear(m_FIDFileList, true);
             Module1.LSListClear(m_pZenritorTools->pFileList, true);
-            Module1.azo(m_pTVFIDList);
-            Module1.azo(m_FIDFileList);
-            Module1.azo(m_pZenritorTools->pFileList);
-            Module1.azo(m_pZenritorTools);
-            Module1.azo(m_pCurPath);
+            Module1.LSFree(m_pTVFIDList);
+            Module1.LSFree(m_FIDFileList);
+            Module1.LSFree(m_pZenritorTools->pFileList);
+            Module1.LSFree(m_pZenritorTools);
+            Module1.LSFree(m_pCurPath);
             Module1.delete(m_pLSCryptAPI, (ulong)sizeof(TLSCryptAPI));
-            Module1.azo(m_pLSUserConfig);
-            Module1.azo(m_pLSOwner);
-            Module1.azo(m_pCryptBox);
+            Module1.LSFree(m_pLSUserConfig);
+            Module1.LSFree(m_pLSOwner);
+            Module1.LSFree(m_pCryptBox);
             m_pTVFIDList = m_FIDFileList = null;
             m_pZenritorTools = null;
             m_pCurPath = null;
@@ -546,7 +547,7 @@ namespace CryptBox
             string sBox = Module1.GetString(m_pCryptBox->abyBoxFolder);
             Directory.CreateDirectory(sBox);
             if (!m_pLSCryptAPI->bKeyValid && !bNoAsk)
-                Module1.bcf(m_pLSOwner, 1u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
+                Module1.LSPasswordDialog(m_pLSOwner, 1u, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false, 0, 0);
             m_SessionKeyValid = m_pLSCryptAPI->bKeyValid;
             lblCryptBoxInfo.Text = sBox + "    " + ((m_dwSymmMethode == Module1.SYMM_AES) ? "AES-" : "?-") + m_dwSymmKeySize;
             DoFreeTreeNodes(tvCryptBox.Nodes);
@@ -573,7 +574,7 @@ namespace CryptBox
         unsafe public System.Windows.Forms.TreeNode DoAddTreeNode(System.Windows.Forms.TreeNodeCollection pNodes, string sPath)
         {
             TCryptBoxItem pBI = new TCryptBoxItem();
-            pBI.pCrypttem = (PCrypttem*)Module1.ayv((uint)sizeof(PCrypttem));
+            pBI.pCrypttem = (PCrypttem*)Module1.LSAlloc((uint)sizeof(PCrypttem));
             Module1.SetString(pBI.pCrypttem->abyCryptFile, Module1.MAX_PATH, sPath);
             pBI.bValid = true;
             System.Windows.Forms.TreeNode node = pNodes.Add(Path.GetFileName(sPath));
@@ -602,7 +603,7 @@ namespace CryptBox
                 PCrypttem* pItem = pBI.pCrypttem;
                 if (bOwnAlloc)
                 {
-                    pItem = (PCrypttem*)Module1.ayv((uint)sizeof(PCrypttem));
+                    pItem = (PCrypttem*)Module1.LSAlloc((uint)sizeof(PCrypttem));
                     *pItem = *pBI.pCrypttem;
                 }
                 Module1.LSListAdd(pLSList, pItem);
@@ -643,7 +644,7 @@ namespace CryptBox
                 FileInfo fi = new FileInfo(sEntry);
                 if (fi.Name == Module1.KEY_FILE)
                     continue;
-                PAPMExplorerItem* pItem = (PAPMExplorerItem*)Module1.ayv((uint)sizeof(PAPMExplorerItem));
+                PAPMExplorerItem* pItem = (PAPMExplorerItem*)Module1.LSAlloc((uint)sizeof(PAPMExplorerItem));
                 Module1.SetString(pItem->abyPath, Module1.MAX_PATH, sEntry);
                 pItem->bFolder = Directory.Exists(sEntry);
                 pItem->qwSize = pItem->bFolder ? 0 : fi.Length;
@@ -652,7 +653,7 @@ namespace CryptBox
                     pItem->bFolder ? "" : ((pItem->qwSize + 1023) / 1024).ToString("N0") + " KB",
                     pItem->bFolder ? "Folder" : ((fi.Extension.Length > 1) ? fi.Extension.Substring(1).ToUpper() + " file" : "File"),
                     new DateTime(pItem->qwModified).ToString("g") });
-                lvi.Tag = (int)Module1.azg(m_FIDFileList);
+                lvi.Tag = (int)Module1.LSListCount(m_FIDFileList);
                 Module1.LSListAdd(m_FIDFileList, pItem);
                 lvCryptBox.Items.Add(lvi);
             }
@@ -722,16 +723,16 @@ namespace CryptBox
             foreach (string sPath in GetSelectedPaths(lv))
                 Module1.LSListAdd(m_pZenritorTools->pFileList, Module1.LSAllocString(sPath));
             m_pZenritorTools->bCut = bCut;
-            toolStripButtonPasteLV.Enabled = toolStripButtonPasteLV.Visible = Module1.bca(m_pZenritorTools);
+            toolStripButtonPasteLV.Enabled = toolStripButtonPasteLV.Visible = Module1.LSCanPaste(m_pZenritorTools);
         }
 
         // Copies or moves the clipboard's items into the current folder under free names.
         unsafe public void DoPasteFile(System.Windows.Forms.ListView lv)
         {
             string sCur = Module1.GetString(m_pCurPath);
-            for (uint i = 0; i < Module1.azg(m_pZenritorTools->pFileList); i++)
+            for (uint i = 0; i < Module1.LSListCount(m_pZenritorTools->pFileList); i++)
             {
-                string sSrc = Module1.GetString(Module1.azf(m_pZenritorTools->pFileList, i));
+                string sSrc = Module1.GetString(Module1.LSListItem(m_pZenritorTools->pFileList, i));
                 // A cut item pasted into its own folder, or a folder into itself or below it, stays.
                 if (m_pZenritorTools->bCut && ((Path.GetDirectoryName(sSrc) == sCur) || (sCur + Path.DirectorySeparatorChar).StartsWith(sSrc + Path.DirectorySeparatorChar)))
                     continue;
@@ -837,7 +838,7 @@ namespace CryptBox
         unsafe public void DoChangeCryptBoxFolder(string sFolder)
         {
             Module1.SetString(m_pCryptBox->abyBoxFolder, Module1.MAX_PATH, sFolder);
-            Module1.awg(m_pCryptBox, m_bTrayModeActive);
+            Module1.DoSaveSettings(m_pCryptBox, m_bTrayModeActive);
             toolStripButtonLockAllTV_Click(this, EventArgs.Empty);
             DoLSUpdate(false);
         }

@@ -33,12 +33,12 @@ public unsafe class BoxTests
         Assert.Empty(TestEnv.Get<TreeView>(frm, "tvCryptBox").Nodes);
         Assert.True(TestEnv.Get<ToolStripButton>(frm, "toolStripButtonUnLockAllTV").Enabled);
         Assert.False(TestEnv.Get<ToolStripButton>(frm, "toolStripButtonLockAllTV").Enabled);
-        Assert.Equal("Please enter the password.", Module1.bcf(frm.m_pLSOwner, 1u, new[] { "" }));
-        Assert.Equal("The password is wrong.", Module1.bcf(frm.m_pLSOwner, 1u, new[] { "Right" }));
+        Assert.Equal("Please enter the password.", Module1.DoApplyPassword(frm.m_pLSOwner, 1u, new[] { "" }));
+        Assert.Equal("The password is wrong.", Module1.DoApplyPassword(frm.m_pLSOwner, 1u, new[] { "Right" }));
         Assert.False(frm.m_pLSCryptAPI->bKeyValid);
         // A new box: two unequal entries create no key file.
         Module1.SetString(frm.m_pCryptBox->abyBoxFolder, Module1.MAX_PATH, TestEnv.NewDir());
-        Assert.Equal("The passwords are not equal.", Module1.bcf(frm.m_pLSOwner, 1u, new[] { "a", "b" }));
+        Assert.Equal("The passwords are not equal.", Module1.DoApplyPassword(frm.m_pLSOwner, 1u, new[] { "a", "b" }));
         Assert.False(File.Exists(Module1.GetKeyFile(frm.m_pCryptBox)));
         frm.Dispose();
     }
@@ -69,7 +69,7 @@ public unsafe class BoxTests
         TreeNode root = tv.Nodes[0];
         Assert.Equal(Path.GetFileName(sBox), root.Text);
         Assert.Equal(new[] { "Docs", "Pics" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
-        Assert.Equal(3u, Module1.azg(frm.m_pTVFIDList));
+        Assert.Equal(3u, Module1.LSListCount(frm.m_pTVFIDList));
         tv.SelectedNode = root.Nodes[0];
         Assert.Equal(Path.Combine(sBox, "Docs"), TestEnv.Get<Label>(frm, "lblCurPath").Text);
         Assert.Equal(new[] { "Sub" }, TestEnv.Rows(frm));
@@ -77,7 +77,7 @@ public unsafe class BoxTests
         TestEnv.Get<ListView>(frm, "lvCryptBox").Items[0].Selected = true;
         TestEnv.Call(frm, "lvCryptBox_KeyDown", null, new KeyEventArgs(Keys.Enter));
         Assert.Equal("Sub", tv.SelectedNode.Text);
-        Assert.Equal(4u, Module1.azg(frm.m_pTVFIDList));
+        Assert.Equal(4u, Module1.LSListCount(frm.m_pTVFIDList));
         tv.SelectedNode = root;
         TestEnv.Call(frm, "tvCryptBox_KeyPress", null, new KeyPressEventArgs((char)13));
         Assert.Equal(new[] { "Docs", "Pics", "a.txt", "big.bin" }, TestEnv.Rows(frm).OrderBy(s => s, StringComparer.Ordinal));
@@ -126,8 +126,8 @@ public unsafe class BoxTests
         string sBox;
         TfrmCryptBox frm = OpenFilledBox(out sBox);
         byte[] abyKeyFile = File.ReadAllBytes(Module1.GetKeyFile(frm.m_pCryptBox));
-        Assert.Equal("The password is wrong.", Module1.bcf(frm.m_pLSOwner, 4u, new[] { "nope", "new", "new" }));
-        Assert.Equal("The passwords are not equal.", Module1.bcf(frm.m_pLSOwner, 4u, new[] { "secret", "new", "other" }));
+        Assert.Equal("The password is wrong.", Module1.DoApplyPassword(frm.m_pLSOwner, 4u, new[] { "nope", "new", "new" }));
+        Assert.Equal("The passwords are not equal.", Module1.DoApplyPassword(frm.m_pLSOwner, 4u, new[] { "secret", "new", "other" }));
         Assert.Equal(abyKeyFile, File.ReadAllBytes(Module1.GetKeyFile(frm.m_pCryptBox)));
         TestEnv.Answer(TestEnv.Enter("secret", "new pw", "new pw"));
         TestEnv.Call(frm, "toolStripButtonChgPass_Click", null, EventArgs.Empty);
@@ -135,8 +135,8 @@ public unsafe class BoxTests
         frm.Dispose();
         TfrmCryptBox frm2 = new TfrmCryptBox();
         Module1.SetString(frm2.m_pCryptBox->abyBoxFolder, Module1.MAX_PATH, sBox);
-        Assert.Equal("The password is wrong.", Module1.bcf(frm2.m_pLSOwner, 1u, new[] { "secret" }));
-        Assert.Null(Module1.bcf(frm2.m_pLSOwner, 1u, new[] { "new pw" }));
+        Assert.Equal("The password is wrong.", Module1.DoApplyPassword(frm2.m_pLSOwner, 1u, new[] { "secret" }));
+        Assert.Null(Module1.DoApplyPassword(frm2.m_pLSOwner, 1u, new[] { "new pw" }));
         Assert.Equal("alpha", File.ReadAllText(Module1.DoDecryptToTemp(frm2.m_pLSCryptAPI, Path.Combine(sBox, "a.txt"))));
         frm2.Dispose();
     }

@@ -142,7 +142,7 @@ public unsafe class FileTests
         frm.DoCryptFiles(Path.GetDirectoryName(asPlain[0]), asPlain, sBox, false);
         Select(frm, "a.txt");
         TestEnv.Call(frm, "toolStripButtonCopy_Click", null, EventArgs.Empty);
-        Assert.True(Module1.bca(frm.m_pZenritorTools));
+        Assert.True(Module1.LSCanPaste(frm.m_pZenritorTools));
         TestEnv.Call(frm, "toolStripButtonPaste_Click", null, EventArgs.Empty);
         Assert.Equal("text of a.txt", File.ReadAllText(Module1.DoDecryptToTemp(frm.m_pLSCryptAPI, Path.Combine(sBox, "a (2).txt"))));
         Select(frm, "Pics");
@@ -152,7 +152,7 @@ public unsafe class FileTests
         TestEnv.Call(frm, "contextMenuStripCryptBox_ItemClicked", null, new ToolStripItemClickedEventArgs(TestEnv.Get<ToolStripItem>(frm, "toolStripMenuItemPaste")));
         Assert.True(Directory.Exists(Path.Combine(sBox, "Docs", "Pics", "Sub")));
         Assert.False(Directory.Exists(Path.Combine(sBox, "Pics")));
-        Assert.False(Module1.bca(frm.m_pZenritorTools));
+        Assert.False(Module1.LSCanPaste(frm.m_pZenritorTools));
         // A cut folder pasted into its own folder, or into itself, stays where it is.
         Select(frm, "Pics");
         TestEnv.Call(frm, "toolStripButtonCut_Click", null, EventArgs.Empty);
@@ -196,7 +196,7 @@ public unsafe class FileTests
         string[] asPlain = Plain("a.txt");
         frm.DoCryptFiles(Path.GetDirectoryName(asPlain[0]), asPlain, sBox, false);
         TestEnv.Show(frm);
-        Module1.avz(frm.m_pCryptBox);
+        Module1.DoDeleteTempFolder(frm.m_pCryptBox);
         Select(frm, "a.txt");
         TestEnv.Call(frm, "lvCryptBox_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
         TestEnv.Call(frm, "lvCryptBox_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 51, 51, 0));

@@ -25,7 +25,7 @@ public unsafe class HostTests
             Assert.Contains(sLink, sLinks);
         string sPath = Environment.GetEnvironmentVariable("PATH");
         Environment.SetEnvironmentVariable("PATH", "/nonexistent");
-        Assert.False(Module1.bcw(frm.m_pLSOwner, null, true));
+        Assert.False(Module1.LSOpenURL(frm.m_pLSOwner, null, true));
         Environment.SetEnvironmentVariable("PATH", sPath);
         frm.Dispose();
     }
@@ -56,9 +56,9 @@ public unsafe class HostTests
         string sFile = Path.Combine(TestEnv.NewDir(), "update.txt");
         File.WriteAllText(sFile, "1.0.1\n");
         Module1.SetString(frm.m_pCryptBox->abyUpdateURL, Module1.MAX_PATH, new Uri(sFile).AbsoluteUri);
-        Assert.Equal("Version 1.0.1 is available; this is 1.0.0.0.", Module1.awm(frm.m_pCryptBox, false));
+        Assert.Equal("Version 1.0.1 is available; this is 1.0.0.0.", Module1.LSCheckUpdate(frm.m_pCryptBox, false));
         File.Delete(sFile);
-        Assert.StartsWith("The update server cannot be reached", Module1.awm(frm.m_pCryptBox, false));
+        Assert.StartsWith("The update server cannot be reached", Module1.LSCheckUpdate(frm.m_pCryptBox, false));
         frm.Dispose();
     }
 
@@ -73,11 +73,11 @@ public unsafe class HostTests
         // Each item does what it says, however often it is clicked.
         TestEnv.Call(frm, "toolStripButtonService_Click", start, EventArgs.Empty);
         TestEnv.Call(frm, "toolStripButtonService_Click", start, EventArgs.Empty);
-        Assert.True(Module1.bdj(frm.m_pLSOwner));
+        Assert.True(Module1.LSIsServiceRunning(frm.m_pLSOwner));
         TestEnv.Call(frm, "tmrStatus_Tick", null, EventArgs.Empty);
         Assert.True(stop.Available && !start.Available);
         TestEnv.Call(frm, "toolStripButtonService_Click", stop, EventArgs.Empty);
-        Assert.False(Module1.bdj(frm.m_pLSOwner));
+        Assert.False(Module1.LSIsServiceRunning(frm.m_pLSOwner));
         TestEnv.Call(frm, "tmrStatus_Tick", null, EventArgs.Empty);
         Assert.True(start.Available && !stop.Available);
         Assert.True(TestEnv.Get<ToolStripItem>(frm, "tbbtnRunAsUser").Available && !TestEnv.Get<ToolStripItem>(frm, "tbbtnRunAsAdmin").Available);
@@ -139,10 +139,10 @@ public unsafe class HostTests
     public void InTrayModeTheBalloonTipShowsOnceWhenTheWindowFirstGoesToTheTray()
     {
         TfrmCryptBox frm = TestEnv.Open(TestEnv.NewDir());
-        Module1.awg(frm.m_pCryptBox, true);
+        Module1.DoSaveSettings(frm.m_pCryptBox, true);
         frm.Dispose();
         frm = new TfrmCryptBox();
-        Module1.awg(frm.m_pCryptBox, false);
+        Module1.DoSaveSettings(frm.m_pCryptBox, false);
         Assert.True(frm.m_bTrayModeActive);
         Assert.False(frm.ShowInTaskbar);
         TestEnv.Answer(TestEnv.Press(DialogResult.Cancel));

@@ -29,30 +29,30 @@ public unsafe class RulesTests
     [Fact]
     public void ListReadsNoFurtherThanItsItemsAndComparesWithoutCase()
     {
-        TLSList* pList = (TLSList*)Module1.ayv((uint)sizeof(TLSList));
+        TLSList* pList = (TLSList*)Module1.LSAlloc((uint)sizeof(TLSList));
         for (int i = 0; i < 20; i++)
             Module1.LSListAdd(pList, Module1.LSAllocString("Item" + i));
-        Assert.Equal(20u, Module1.azg(pList));
-        Assert.Equal("Item19", Module1.GetString(Module1.azf(pList, 19)));
+        Assert.Equal(20u, Module1.LSListCount(pList));
+        Assert.Equal("Item19", Module1.GetString(Module1.LSListItem(pList, 19)));
         TfrmCryptBox frm = new TfrmCryptBox();
         Assert.True(frm.GetExplorerItem(pList, 20) == null);
         Assert.True(frm.GetCrypttem(pList, -1) == null);
         Assert.Equal(0, Module1._stricmp(Module1.LSAllocString("/Box/Docs"), Module1.LSAllocString("/box/DOCS")));
         Assert.True(Module1._stricmp(Module1.LSAllocString("/box/a"), Module1.LSAllocString("/box/b")) < 0);
         Module1.LSListClear(pList, true);
-        Assert.Equal(0u, Module1.azg(pList));
-        Module1.azo(pList);
+        Assert.Equal(0u, Module1.LSListCount(pList));
+        Module1.LSFree(pList);
         frm.Dispose();
     }
 
     [Fact]
     public void RecordItemsFreeTheirRecordOnceAndOnlyWhenTheyOwnIt()
     {
-        TSSOSafeItem safe = new TSSOSafeItem { pAPMLogonSAFE = (TAPMLogonSAFE*)Module1.ayv((uint)sizeof(TAPMLogonSAFE)) };
+        TSSOSafeItem safe = new TSSOSafeItem { pAPMLogonSAFE = (TAPMLogonSAFE*)Module1.LSAlloc((uint)sizeof(TAPMLogonSAFE)) };
         safe.Dispose();
         safe.Dispose();
         Assert.True(safe.pAPMLogonSAFE == null);
-        TLSSingleSignOnINI* pIni = (TLSSingleSignOnINI*)Module1.ayv(4548);
+        TLSSingleSignOnINI* pIni = (TLSSingleSignOnINI*)Module1.LSAlloc(4548);
         TSSOItem sso = new TSSOItem { pLSSingleSignOnINI = pIni, bAlloced = false };
         sso.Dispose();
         Assert.True(sso.pLSSingleSignOnINI == null);

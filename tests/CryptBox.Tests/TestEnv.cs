@@ -114,7 +114,7 @@ static unsafe class TestEnv
         TfrmCryptBox frm = new TfrmCryptBox();
         Module1.SetString(frm.m_pCryptBox->abyBoxFolder, Module1.MAX_PATH, sBox);
         string[] asEntries = File.Exists(Path.Combine(sBox, Module1.KEY_FILE)) ? new[] { sPassword } : new[] { sPassword, sPassword };
-        Assert.Null(Module1.bcf(frm.m_pLSOwner, 1u, asEntries));
+        Assert.Null(Module1.DoApplyPassword(frm.m_pLSOwner, 1u, asEntries));
         Assert.True(frm.DoLSUpdate(false));
         return frm;
     }

@@ -6,14 +6,13 @@ public class TABYCryptMailSettingItem : tag_TABYCryptMailSettingItem, IDisposabl
 {
 	private unsafe void  FreeCryptMailProperties()
 	{
-		TAPMTVProp* data = pAPMTVProp;
 		// A null pointer means the record was already released or never set; it is nulled either
 		// way.
-		if (data != null)
+		if (pAPMTVProp != null)
 		{
-			Module1.delete((void*)data, 280ul);
+			Module1.delete(pAPMTVProp, 280ul);
 		}
-		pAPMTVProp = (TAPMTVProp*)(void*)null;
+		pAPMTVProp = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

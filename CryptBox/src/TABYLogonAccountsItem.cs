@@ -6,12 +6,11 @@ public class TABYLogonAccountsItem : tag_TABYLogonAccountsItem, IDisposable
 {
 	private unsafe void  FreeLogonAccounts()
 	{
-		TAPMLogonAccounts* data = pAPMLogonAccounts;
-		if (data != null)
+		if (pAPMLogonAccounts != null)
 		{
-			Module1.delete((void*)data, 4344ul);
+			Module1.delete(pAPMLogonAccounts, 4344ul);
 		}
-		pAPMLogonAccounts = (TAPMLogonAccounts*)(void*)null;
+		pAPMLogonAccounts = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -6,13 +6,12 @@ public class TABYSymmSettingItem : tag_TABYSymmSettingItem, IDisposable
 {
 	private unsafe void  FreeSymmetricProperties()
 	{
-		TAPMTVProp* data = pAPMTVProp;
-		if (data != null)
+		if (pAPMTVProp != null)
 		{
-			Module1.delete((void*)data, 280ul);
+			Module1.delete(pAPMTVProp, 280ul);
 		}
 		// Reset after freeing so the item never keeps a pointer to the deleted record.
-		pAPMTVProp = (TAPMTVProp*)(void*)null;
+		pAPMTVProp = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

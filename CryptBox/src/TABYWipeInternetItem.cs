@@ -6,12 +6,11 @@ public class TABYWipeInternetItem : tag_TABYWipeInternetItem, IDisposable
 {
 	private unsafe void  FreeWipeInternetSettings()
 	{
-		TAPMInternetSettings* data = pAPMWipeInternetSettings;
-		if (data != null)
+		if (pAPMWipeInternetSettings != null)
 		{
-			Module1.delete((void*)data, 268ul);
+			Module1.delete(pAPMWipeInternetSettings, 268ul);
 		}
-		pAPMWipeInternetSettings = (TAPMInternetSettings*)(void*)null;
+		pAPMWipeInternetSettings = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

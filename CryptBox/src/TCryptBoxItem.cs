@@ -6,12 +6,11 @@ public class TCryptBoxItem : tag_TCryptBoxItem, IDisposable
 {
 	private unsafe void  FreeCrypttem()
 	{
-		PCrypttem* data = pCrypttem;
-		if (data != null)
+		if (pCrypttem != null)
 		{
-			Module1.delete((void*)data, (ulong)sizeof(PCrypttem));
+			Module1.delete(pCrypttem, (ulong)sizeof(PCrypttem));
 		}
-		pCrypttem = (PCrypttem*)(void*)null;
+		pCrypttem = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -6,14 +6,13 @@ public class TSSOItem : tag_TSSOItem, IDisposable
 {
 	private unsafe void  FreeSingleSignOnIni()
 	{
-		TLSSingleSignOnINI* data = pLSSingleSignOnINI;
 		// A record this item did not allocate is left alone, but the pointer is still cleared
 		// below.
-		if (data != null && bAlloced)
+		if (pLSSingleSignOnINI != null && bAlloced)
 		{
-			Module1.delete((void*)data, 4548ul);
+			Module1.delete(pLSSingleSignOnINI, 4548ul);
 		}
-		pLSSingleSignOnINI = (TLSSingleSignOnINI*)(void*)null;
+		pLSSingleSignOnINI = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -6,13 +6,12 @@ public class TSSOSafeItem : tag_TSSOSafeItem, IDisposable
 {
 	private unsafe void  FreeLogonSafe()
 	{
-		TAPMLogonSAFE* data = pAPMLogonSAFE;
-		if (data != null)
+		if (pAPMLogonSAFE != null)
 		{
-			Module1.delete((void*)data, 4624ul);
+			Module1.delete(pAPMLogonSAFE, 4624ul);
 		}
 		// Clearing the pointer makes a repeated Dispose skip the delete above.
-		pAPMLogonSAFE = (TAPMLogonSAFE*)(void*)null;
+		pAPMLogonSAFE = null;
 	}
 
 	protected virtual void  Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -177,7 +177,7 @@ namespace CryptBox
 
         public FormBorderStyle m_FormBorderStyle;
 
-        public System.ValueType m_iCurColumn;
+        public int m_iCurColumn;
 
         public bool m_bMaximized = false;
         // Each file of the auto-crypt folder as the last tick saw it: size and time written.
@@ -959,9 +959,9 @@ namespace CryptBox
             resources.ApplyResources(this.btnBoxCurFolder, "btnBoxCurFolder");
             this.btnBoxCurFolder.Name = "btnBoxCurFolder";
             this.btnBoxCurFolder.UseVisualStyleBackColor = true;
-            this.btnBoxCurFolder.MouseLeave += new System.EventHandler(this.pictureBoxCurFolder_MouseLeave);
-            this.btnBoxCurFolder.Click += new System.EventHandler(this.pictureBoxCurFolder_Click);
-            this.btnBoxCurFolder.MouseHover += new System.EventHandler(this.pictureBoxCurFolder_MouseHover);
+            this.btnBoxCurFolder.MouseLeave += new System.EventHandler(this.btnBoxCurFolder_MouseLeave);
+            this.btnBoxCurFolder.Click += new System.EventHandler(this.btnBoxCurFolder_Click);
+            this.btnBoxCurFolder.MouseHover += new System.EventHandler(this.btnBoxCurFolder_MouseHover);
             // 
             // lblCurPath
             // 
@@ -987,9 +987,9 @@ namespace CryptBox
             resources.ApplyResources(this.btnCancelProgress, "btnCancelProgress");
             this.btnCancelProgress.Name = "btnCancelProgress";
             this.btnCancelProgress.UseVisualStyleBackColor = true;
-            this.btnCancelProgress.MouseLeave += new System.EventHandler(this.pictureBoxCurFolder_MouseLeave);
+            this.btnCancelProgress.MouseLeave += new System.EventHandler(this.btnBoxCurFolder_MouseLeave);
             this.btnCancelProgress.Click += new System.EventHandler(this.btnCancelProgress_Click);
-            this.btnCancelProgress.MouseHover += new System.EventHandler(this.pictureBoxCurFolder_MouseHover);
+            this.btnCancelProgress.MouseHover += new System.EventHandler(this.btnBoxCurFolder_MouseHover);
             // 
             // lblProgressInfo
             // 

@@ -109,17 +109,17 @@ namespace CryptBox
                 e.Handled = true;
                 DoSelectAllLVItems();
             }
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 lvCryptBox_DoubleClick(sender, e);
                 e.Handled = true;
             }
-            else if (e.KeyValue == 27)
+            else if (e.KeyCode == Keys.Escape)
             {
                 btnCancelProgress_Click(sender, null);
                 e.Handled = true;
             }
-            else if (e.KeyValue == 46) // DELETE
+            else if (e.KeyCode == Keys.Delete)
             {
                 if (toolStripButtonRemoveLV.Enabled)
                 {
@@ -127,7 +127,7 @@ namespace CryptBox
                 }
                 e.Handled = true;
             }
-            else if (e.KeyValue == 116) // F5 - UPDATE
+            else if (e.KeyCode == Keys.F5)
             {
                 DoLSUpdate(false);
                 e.Handled = true;
@@ -142,7 +142,7 @@ namespace CryptBox
         {
             if (tvCryptBox != null)
             {
-                if ((tvCryptBox.SelectedNode != null) && (tvCryptBox.SelectedNode != null))
+                if (tvCryptBox.SelectedNode != null)
                 {
                     TCryptBoxItem pBI = (TCryptBoxItem)tvCryptBox.SelectedNode.Tag;
                     if (pBI != null)
@@ -187,14 +187,14 @@ namespace CryptBox
 
         private void tvCryptBox_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == '\r')
             {
                 tvCryptBox_DoubleClick(sender, e);
                 e.Handled = true;
             }
         }
 
-        private void pictureBoxCurFolder_Click(object sender, System.EventArgs e)
+        private void btnBoxCurFolder_Click(object sender, System.EventArgs e)
         {
             DoChangeCryptBoxFolder();
         }
@@ -205,7 +205,7 @@ namespace CryptBox
         }
         unsafe private void lvCryptBox_DoubleClick(object sender, System.EventArgs e)
         {
-            System.Windows.Forms.ListViewItem lvi = GetFirstSelcted(lvCryptBox);
+            System.Windows.Forms.ListViewItem lvi = GetFirstSelected(lvCryptBox);
             if (lvi != null)
             {
                 PAPMExplorerItem* pItem = GetExplorerItem(m_FIDFileList, (int)lvi.Tag);
@@ -253,7 +253,7 @@ namespace CryptBox
 
         private void toolStripButtonRename_Click(object sender, System.EventArgs e)
         {
-            System.Windows.Forms.ListViewItem lvi = GetFirstSelcted(lvCryptBox);
+            System.Windows.Forms.ListViewItem lvi = GetFirstSelected(lvCryptBox);
             if (lvi != null)
             {
                 lvi.BeginEdit();
@@ -429,12 +429,12 @@ namespace CryptBox
             toolStripMenuItemPaste.Enabled = this.toolStripButtonPasteLV.Enabled;
         }
 
-        private void pictureBoxCurFolder_MouseHover(object sender, System.EventArgs e)
+        private void btnBoxCurFolder_MouseHover(object sender, System.EventArgs e)
         {
             this.Cursor = System.Windows.Forms.Cursors.Hand;
         }
 
-        private void pictureBoxCurFolder_MouseLeave(object sender, System.EventArgs e)
+        private void btnBoxCurFolder_MouseLeave(object sender, System.EventArgs e)
         {
             this.Cursor = System.Windows.Forms.Cursors.Default;
         }
@@ -673,8 +673,7 @@ namespace CryptBox
         {
             if ((e != null) && (e.Button == MouseButtons.Left))
             {
-                Point loc = e.Location;
-                m_LocPoint = loc;
+                m_LocPoint = e.Location;
                 m_bLocPointValid = true;
             }
         }

@@ -152,7 +152,7 @@ namespace CryptBox
             return StripList;
         }
 
-        public System.Windows.Forms.ListViewItem GetFirstSelcted(System.Windows.Forms.ListView pLV)
+        public System.Windows.Forms.ListViewItem GetFirstSelected(System.Windows.Forms.ListView pLV)
         {
             // Returns the first non-null item in SelectedItems order, or null when nothing is
             // selected.
@@ -228,7 +228,7 @@ namespace CryptBox
                     {
                         if (pBI.pCrypttem != null)
                         {
-                            if (Module1._stricmp((sbyte*)((byte*)pBI.pCrypttem + 777), (sbyte*)((byte*)pItem + 777)) == 0)
+                            if (Module1._stricmp((sbyte*)pBI.pCrypttem->abyCryptFile, (sbyte*)((PCrypttem*)pItem)->abyCryptFile) == 0)
                             {
                                 return treeNode;
                             }
@@ -290,7 +290,7 @@ namespace CryptBox
             // and nothing happens.
             if ((m_pLSUserConfig->dwFlags & 1) != 0)
             {
-                bRetVal = Module1.LSOpenURL(m_pLSOwner, (sbyte*)null, true);
+                bRetVal = Module1.LSOpenURL(m_pLSOwner, null, true);
             }
             return bRetVal;
         }
@@ -318,7 +318,7 @@ namespace CryptBox
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnAbout()
         {
-            return Module1.LSAbout(m_pLSOwner, (sbyte*)null, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false);
+            return Module1.LSAbout(m_pLSOwner, null, Module1.XLS_TXT_BZN_CRYPTBOX(m_pLSOwner), false);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public bool OnHelp()
